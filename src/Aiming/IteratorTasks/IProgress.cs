@@ -1,0 +1,9 @@
+using System;
+
+namespace Aiming.IteratorTasks
+{
+	public interface IProgress<T>
+	{
+		void Report(T value);
+	}
+}

@@ -1,0 +1,11 @@
+namespace Aiming.IteratorTasks
+{
+	public enum TaskStatus
+	{
+		Created,
+		Running,
+		RanToCompletion,
+		Canceled,
+		Faulted
+	}
+}

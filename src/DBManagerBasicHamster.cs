@@ -1,0 +1,38 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Keeps a single persistent instance of the older-save database host across scene loads.
+/// </summary>
+public class DBManagerBasicHamster : MonoBehaviour
+{
+	private void Awake()
+	{
+		bool flag = !DBManagerBasicHamster.objCreated;
+		if (flag)
+		{
+			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+			// Later instances find this flag set and destroy their own GameObject instead of
+			// persisting.
+			DBManagerBasicHamster.objCreated = true;
+		}
+		else
+		{
+			UnityEngine.Object.Destroy(base.gameObject);
+		}
+	}
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+
+	private void OnApplicationQuit()
+	{
+	}
+
+	private static bool objCreated;
+}
