@@ -1801,7 +1801,7 @@ public class CatManager : MonoBehaviour
                 // save data before CheckLove compares it with the needed number.
                 StrokeNum++;
                 var achieve = AchieveManager.CheckAchieve(AchieveManager.AchieveType.Stroke, StrokeNum);
-                thisStrokeNum = SaveData.instance.oRMAccess.AddDataState(ORMAccess.CategoryType.Cat, catNo, identityNo, SaveData.EtcData.StrokeCount);
+                thisStrokeNum = SaveData.instance.oRMAccess.AddDataState(ORMAccess.CategoryType.Cat, catNo, identityNo, SaveData.EtcData.StrokeCount, 1);
                 SaveData.instance.loginStrokeNum++;
                 Debug.Log("猫ちゃんの撫で総数" + StrokeNum);
 
@@ -1947,7 +1947,7 @@ public class CatManager : MonoBehaviour
 
                 EatNum++;
                 var achieve = AchieveManager.CheckAchieve(AchieveManager.AchieveType.Eat, EatNum);
-                thisEatNum = SaveData.instance.oRMAccess.AddDataState(ORMAccess.CategoryType.Cat, catNo, identityNo, SaveData.EtcData.EatCount);
+                thisEatNum = SaveData.instance.oRMAccess.AddDataState(ORMAccess.CategoryType.Cat, catNo, identityNo, SaveData.EtcData.EatCount, 1);
                 SaveData.instance.loginEatNum++;
 
                 Debug.Log("猫ちゃんの食事総数" + EatNum);

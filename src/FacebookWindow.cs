@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Prime31;
 using ObveZa;
-using ObveZa.Basic;
 
 public class FacebookWindow : MonoBehaviour
 {

@@ -4,9 +4,9 @@ using SimpleSQL;
 using UnityEngine;
 
 /// <summary>
-/// Access to the stage, saved number, saved text, score and collection tables through dbManager.
-/// Every public method checks dbManager for null first; reads then return an empty object or list,
-/// and writes do nothing.
+/// Access to the stage, saved number, saved text, score, collection and user item tables through
+/// dbManager. Every public method checks dbManager for null first; reads then return an empty
+/// object or list (or the null or -1 their comments give), and writes do nothing.
 /// </summary>
 public class ORMAccess : MonoBehaviour
 {
@@ -404,7 +404,7 @@ public class ORMAccess : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns -1 whether or not dbManager is set.
+	/// Adds one hamster or furniture row and returns its new row id, or -1 without dbManager.
 	/// </summary>
 	public int InsertDataItem(ORMAccess.CategoryType categoryType, int itemNo, int state01, int state02, int identityNo, int state04, int state05, int state06, int state07, int state08, int state09, int state10, ORMAccess.UseFlagType useFlagType)
 	{
@@ -416,16 +416,45 @@ public class ORMAccess : MonoBehaviour
 		}
 		else
 		{
-			result = -1;
+			string query = " INSERT INTO Tbl_User_Item (category, item_id, state01, state02, state03, state04, state05, state06, state07, state08, state09, state10, use_flag) VALUES(?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?);";
+			this.dbManager.Execute(query, new object[]
+			{
+				(int)categoryType,
+				itemNo,
+				state01,
+				state02,
+				identityNo,
+				state04,
+				state05,
+				state06,
+				state07,
+				state08,
+				state09,
+				state10,
+				(int)useFlagType
+			});
+			result = this.dbManager.Query<Tbl_User_Item>(" SELECT * FROM Tbl_User_Item where id = last_insert_rowid()", new object[0])[0].id;
 		}
 		return result;
 	}
 
+	/// <summary>
+	/// The Update* methods below change the row of one item: category, item_id (catNo or itemNo) and
+	/// identityNo (state03). This one moves it to another use flag (a cage, Get, Sell, ...).
+	/// </summary>
 	public void UpdateDataItem(ORMAccess.CategoryType categoryType, int catNo, int identityNo, ORMAccess.UseFlagType useFlagType)
 	{
 		bool flag = this.dbManager == null;
 		if (!flag)
 		{
+			string query = " Update Tbl_User_Item set use_flag = ? where category = ? and item_id = ? and state03 = ?";
+			this.dbManager.Execute(query, new object[]
+			{
+				(int)useFlagType,
+				(int)categoryType,
+				catNo,
+				identityNo
+			});
 		}
 	}
 
@@ -434,6 +463,15 @@ public class ORMAccess : MonoBehaviour
 		bool flag = this.dbManager == null;
 		if (!flag)
 		{
+			string query = " Update Tbl_User_Item set use_flag = ?, state05 = ? where category = ? and item_id = ? and state03 = ?";
+			this.dbManager.Execute(query, new object[]
+			{
+				(int)useFlagType,
+				(int)state05Type,
+				(int)categoryType,
+				catNo,
+				identityNo
+			});
 		}
 	}
 
@@ -442,9 +480,24 @@ public class ORMAccess : MonoBehaviour
 		bool flag = this.dbManager == null;
 		if (!flag)
 		{
+			string query = " Update Tbl_User_Item set use_flag = ?, x = ?, y = ?, f = ? where category = ? and item_id = ? and state03 = ?";
+			this.dbManager.Execute(query, new object[]
+			{
+				(int)useFlagType,
+				x,
+				y,
+				f,
+				(int)categoryType,
+				catNo,
+				identityNo
+			});
 		}
 	}
 
+	/// <summary>
+	/// Adds value to the state column stateNo (a StateType number, 1 to 10) and returns the new
+	/// value, or -1 when the item has no row or there is no dbManager.
+	/// </summary>
 	public int AddDataState(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, int stateNo, int value)
 	{
 		bool flag = this.dbManager == null;
@@ -455,24 +508,64 @@ public class ORMAccess : MonoBehaviour
 		}
 		else
 		{
-			result = -1;
+			string column = "state" + stateNo.ToString("00");
+			string query = " Update Tbl_User_Item set " + column + " = " + column + " + ? where category = ? and item_id = ? and state03 = ?";
+			this.dbManager.Execute(query, new object[]
+			{
+				value,
+				(int)categoryType,
+				itemNo,
+				identityNo
+			});
+			// The column is read back under the name state01, whatever its number.
+			query = " SELECT " + column + " AS state01 FROM Tbl_User_Item where category = ? and item_id = ? and state03 = ?";
+			List<Tbl_User_Item> list = this.dbManager.Query<Tbl_User_Item>(query, new object[]
+			{
+				(int)categoryType,
+				itemNo,
+				identityNo
+			});
+			result = (list.Count >= 1) ? list[0].state01 : -1;
 		}
 		return result;
 	}
 
+	/// <summary>
+	/// Sets the state column stateNo (1 to 10) to value.
+	/// </summary>
 	public void UpdateDataState(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, int stateNo, int value)
 	{
 		bool flag = this.dbManager == null;
 		if (!flag)
 		{
+			string query = " Update Tbl_User_Item set state" + stateNo.ToString("00") + " = ? where category = ? and item_id = ? and state03 = ?";
+			this.dbManager.Execute(query, new object[]
+			{
+				value,
+				(int)categoryType,
+				itemNo,
+				identityNo
+			});
 		}
 	}
 
+	/// <summary>
+	/// As above, only on the row whose scale (state04) is also state04.
+	/// </summary>
 	public void UpdateDataState(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, int state04, int stateNo, int value)
 	{
 		bool flag = this.dbManager == null;
 		if (!flag)
 		{
+			string query = " Update Tbl_User_Item set state" + stateNo.ToString("00") + " = ? where category = ? and item_id = ? and state03 = ? and state04 = ?";
+			this.dbManager.Execute(query, new object[]
+			{
+				value,
+				(int)categoryType,
+				itemNo,
+				identityNo,
+				state04
+			});
 		}
 	}
 
@@ -481,43 +574,97 @@ public class ORMAccess : MonoBehaviour
 		bool flag = this.dbManager == null;
 		if (!flag)
 		{
+			string query = " Update Tbl_User_Item set name = ? where category = ? and item_id = ? and state03 = ?";
+			this.dbManager.Execute(query, new object[]
+			{
+				name,
+				(int)categoryType,
+				itemNo,
+				identityNo
+			});
 		}
 	}
 
+	/// <summary>
+	/// Keeps the furniture's position in x and y and its State05Type in state05.
+	/// </summary>
 	public void UpdatePosition(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, Vector2 pos, ORMAccess.State05Type state05Type)
 	{
 		bool flag = this.dbManager == null;
 		if (!flag)
 		{
+			string query = " Update Tbl_User_Item set x = ?, y = ?, state05 = ? where category = ? and item_id = ? and state03 = ?";
+			this.dbManager.Execute(query, new object[]
+			{
+				(int)pos.x,
+				(int)pos.y,
+				(int)state05Type,
+				(int)categoryType,
+				itemNo,
+				identityNo
+			});
 		}
 	}
 
+	/// <summary>
+	/// The couple rest time is state05 (StateType.CoupleTime).
+	/// </summary>
 	public void UpdateRestTime(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, int restTime, ORMAccess.UseFlagType useFlagType)
 	{
 		bool flag = this.dbManager == null;
 		if (!flag)
 		{
+			string query = " Update Tbl_User_Item set state05 = ?, use_flag = ? where category = ? and item_id = ? and state03 = ?";
+			this.dbManager.Execute(query, new object[]
+			{
+				restTime,
+				(int)useFlagType,
+				(int)categoryType,
+				itemNo,
+				identityNo
+			});
 		}
 	}
 
+	/// <summary>
+	/// The skill rest time is state06 (StateType.SkillTime).
+	/// </summary>
 	public void UpdateSkillRestTime(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, int restTime)
 	{
 		bool flag = this.dbManager == null;
 		if (!flag)
 		{
+			string query = " Update Tbl_User_Item set state06 = ? where category = ? and item_id = ? and state03 = ?";
+			this.dbManager.Execute(query, new object[]
+			{
+				restTime,
+				(int)categoryType,
+				itemNo,
+				identityNo
+			});
 		}
 	}
 
+	/// <summary>
+	/// An unlocked skill has state07 set to 1.
+	/// </summary>
 	public void UnlockSkill(ORMAccess.CategoryType categoryType, int itemNo, int identityNo)
 	{
 		bool flag = this.dbManager == null;
 		if (!flag)
 		{
+			string query = " Update Tbl_User_Item set state07 = 1 where category = ? and item_id = ? and state03 = ?";
+			this.dbManager.Execute(query, new object[]
+			{
+				(int)categoryType,
+				itemNo,
+				identityNo
+			});
 		}
 	}
 
 	/// <summary>
-	/// Returns an empty list on both branches.
+	/// Every row of one category in id order. The result is never null.
 	/// </summary>
 	public List<Tbl_User_Item> GetDataItemList(ORMAccess.CategoryType categoryID)
 	{
@@ -529,7 +676,11 @@ public class ORMAccess : MonoBehaviour
 		}
 		else
 		{
-			result = new List<Tbl_User_Item>();
+			string query = " SELECT * FROM Tbl_User_Item where category = ? order by id asc";
+			result = this.dbManager.Query<Tbl_User_Item>(query, new object[]
+			{
+				(int)categoryID
+			});
 		}
 		return result;
 	}
@@ -544,33 +695,39 @@ public class ORMAccess : MonoBehaviour
 		}
 		else
 		{
-			result = new List<Tbl_User_Item>();
+			string query = " SELECT * FROM Tbl_User_Item where category = ? and use_flag = ? order by id asc";
+			result = this.dbManager.Query<Tbl_User_Item>(query, new object[]
+			{
+				(int)categoryID,
+				(int)useFlagType
+			});
 		}
 		return result;
 	}
 
 	/// <summary>
-	/// Always returns -1.
+	/// The item_id of the first row with this use flag, or -1 when there is none.
 	/// </summary>
 	public int GetDataItemOneId(ORMAccess.CategoryType categoryID, ORMAccess.UseFlagType useFlagType)
 	{
-		return -1;
+		List<Tbl_User_Item> dataItemList = this.GetDataItemList(categoryID, useFlagType);
+		return (dataItemList.Count >= 1) ? dataItemList[0].item_id : -1;
 	}
 
 	public int GetDataItemRandomOneId(ORMAccess.CategoryType categoryID, ORMAccess.UseFlagType useFlagType)
 	{
 		List<Tbl_User_Item> dataItemList = this.GetDataItemList(categoryID, useFlagType);
-		return -1;
+		return (dataItemList.Count >= 1) ? dataItemList[UnityEngine.Random.Range(0, dataItemList.Count)].item_id : -1;
 	}
 
 	public Tbl_User_Item GetDataItemOne(ORMAccess.CategoryType categoryID, ORMAccess.UseFlagType useFlagType)
 	{
 		List<Tbl_User_Item> dataItemList = this.GetDataItemList(categoryID, useFlagType);
-		return null;
+		return (dataItemList.Count >= 1) ? dataItemList[0] : null;
 	}
 
 	/// <summary>
-	/// Returns null on both branches.
+	/// The row of one item by number and identityNo, or null when there is none or no dbManager.
 	/// </summary>
 	public Tbl_User_Item GetDataItemOne(ORMAccess.CategoryType categoryType, int catNo, int identityNo)
 	{
@@ -582,13 +739,21 @@ public class ORMAccess : MonoBehaviour
 		}
 		else
 		{
-			result = null;
+			string query = " SELECT * FROM Tbl_User_Item where category = ? and item_id = ? and state03 = ?";
+			List<Tbl_User_Item> list = this.dbManager.Query<Tbl_User_Item>(query, new object[]
+			{
+				(int)categoryType,
+				catNo,
+				identityNo
+			});
+			result = (list.Count >= 1) ? list[0] : null;
 		}
 		return result;
 	}
 
 	/// <summary>
-	/// Returns null rather than an empty list, so callers must null-check this overload.
+	/// Every row of one item number in id order. Without dbManager this returns null rather than an
+	/// empty list, so callers must null-check this overload.
 	/// </summary>
 	public List<Tbl_User_Item> GetDataItemList(ORMAccess.CategoryType categoryType, int catNo)
 	{
@@ -600,16 +765,26 @@ public class ORMAccess : MonoBehaviour
 		}
 		else
 		{
-			result = null;
+			string query = " SELECT * FROM Tbl_User_Item where category = ? and item_id = ? order by id asc";
+			result = this.dbManager.Query<Tbl_User_Item>(query, new object[]
+			{
+				(int)categoryType,
+				catNo
+			});
 		}
 		return result;
 	}
 
+	/// <summary>
+	/// Removes every hamster and furniture row. It cannot be undone.
+	/// </summary>
 	public void DeleteUserItem()
 	{
 		bool flag = this.dbManager == null;
 		if (!flag)
 		{
+			string query = " delete from Tbl_User_Item";
+			this.dbManager.Execute(query, new object[0]);
 		}
 	}
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ObveZa.Basic;
 using ObveZa.MonoBehaviour.WWW.Json;
 using System;
 

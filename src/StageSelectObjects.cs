@@ -15,11 +15,11 @@ public class StageSelectObjects : MonoBehaviour
     {
         switch (WorldManager.worldMode)
         {
-            case WorldManager.Mode.Normal:
+            case WorldManager.WorldMode.Normal:
                 cloud1.spriteName = "object_1";
                 cloud2.spriteName = "object_2";
                 break;
-            case WorldManager.Mode.Difficult:
+            case WorldManager.WorldMode.Difficult:
                 cloud1.spriteName = "object_1_2";
                 cloud2.spriteName = "object_2_2";
                 break;

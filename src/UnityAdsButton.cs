@@ -397,7 +397,7 @@ public class UnityAdsButton : MonoBehaviour
 		}
 
 		//ログ送信
-		var j = CrossField.MonoBehaviour.WWW.Json.JsonManager.Create(
+		var j = ObveZa.MonoBehaviour.WWW.Json.JsonManager.Create(
 			"https://lb1.example/Jewels7_2Web/rest//history/insertUserAction",
 			new string[]
                     		{

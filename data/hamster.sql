@@ -1,0 +1,3 @@
+CREATE TABLE tbl_user (id INTEGER PRIMARY KEY, user_name TEXT, coin INTEGER DEFAULT 0);
+CREATE TABLE tbl_user_hamster (id INTEGER PRIMARY KEY, hamster_id INTEGER, stroke INTEGER DEFAULT 0, eat INTEGER DEFAULT 0, name TEXT DEFAULT '');
+CREATE TABLE tbl_user_item (id INTEGER PRIMARY KEY, item_id INTEGER, category INTEGER, use_flag INTEGER DEFAULT 0);

@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static partial class Host
+{
+	/// <summary>Scene-level objects that a composed field of their type points at instead of a new child.</summary>
+	public static readonly Dictionary<Type, Component> Shared = new Dictionary<Type, Component>();
+
+	/// <summary>
+	/// What a scene or prefab file would hold: an object with the component, each of its inspector references
+	/// (public or [SerializeField] fields of a component type or GameObject) filled with a child object of that type,
+	/// composed the same way. Colliders sit on the owner's own object; Shared objects and an owner up the chain are
+	/// reused; windows (MessageWindow) start closed. The object is active when it returns (Awake has run), unless
+	/// activate is false (the caller sets its inspector values, then activates it).
+	/// </summary>
+	public static Component Compose(Type type, Transform parent = null, string name = null, bool activate = true)
+	{
+		var go = new GameObject(name ?? type.Name);
+		go.SetActive(false);
+		if (parent != null) go.transform.SetParent(parent);
+		Component c = go.AddComponent(type);
+		Fill(c, new List<Component> { c }, 0);
+		go.SetActive(activate);
+		return c;
+	}
+
+	public static T Compose<T>(Transform parent = null, string name = null, bool activate = true) where T : Component
+	{
+		return (T)Compose(typeof(T), parent, name, activate);
+	}
+
+	/// <summary>Fills the empty inspector references of a component (see Compose).</summary>
+	public static void Fill(Component owner, List<Component> chain, int depth)
+	{
+		foreach (FieldInfo f in Fields(owner.GetType()))
+		{
+			if (f.GetValue(owner) is UnityEngine.Object existing && existing) continue;
+			Type t = f.FieldType;
+			if (t == typeof(GameObject))
+			{
+				var child = new GameObject(f.Name);
+				child.transform.SetParent(owner.transform);
+				f.SetValue(owner, child);
+			}
+			else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
+			{
+				f.SetValue(owner, Part(owner, t, f.Name, chain, depth));
+			}
+		}
+	}
+
+	static Component Part(Component owner, Type t, string name, List<Component> chain, int depth)
+	{
+		if (Shared.TryGetValue(t, out Component shared) && shared) return shared;
+		Component up = chain.LastOrDefault(t.IsInstanceOfType);
+		if (up != null) return up;
+		if (typeof(Collider).IsAssignableFrom(t) || typeof(Animator) == t)
+			return owner.GetComponent(t) ?? owner.gameObject.AddComponent(t);
+		if (t == typeof(Camera)) return Camera.main ?? (Camera.main = new GameObject("Camera").AddComponent<Camera>());
+		var go = new GameObject(name);
+		go.transform.SetParent(owner.transform);
+		Component c = go.AddComponent(t);
+		if (t.Name == "MessageWindow") go.SetActive(false);
+		if (depth < 4)
+		{
+			chain.Add(c);
+			Fill(c, chain, depth + 1);
+			chain.RemoveAt(chain.Count - 1);
+		}
+		return c;
+	}
+
+	static IEnumerable<FieldInfo> Fields(Type type)
+	{
+		for (Type t = type; t != null && t != typeof(object) && t.Namespace != "UnityEngine"; t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) yield return f;
+		}
+	}
+}

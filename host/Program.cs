@@ -1,0 +1,187 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The start: does the host's part of the engine. It starts the game-server stand-in, builds the scene "Cage",
+/// runs frames and reads commands from standard input (one a line; see README).
+/// </summary>
+public static partial class Host
+{
+	static GameObject touched;
+
+	public static void Main(string[] args)
+	{
+		Start();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			if (!Execute(line)) break;
+		}
+		Stop();
+	}
+
+	/// <summary>Runs one command; false for quit.</summary>
+	public static bool Execute(string line)
+	{
+		string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#")) return true;
+		Console.WriteLine("> " + line.Trim());
+		switch (w[0])
+		{
+			case "frames":
+				for (int i = int.Parse(w[1]); i > 0; i--) Frame();
+				break;
+			case "click":
+				Find(w[1]).SendMessage("OnClick");
+				Frame();
+				break;
+			case "send":
+				Find(w[1]).SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+				Frame();
+				break;
+			case "hold":
+				Hold(Find(w[1]), float.Parse(w[2], CultureInfo.InvariantCulture));
+				break;
+			case "touch":
+				Touch(new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)));
+				break;
+			case "release":
+				Release();
+				break;
+			case "create":
+				Create(w[1]);
+				Frame();
+				break;
+			case "set":
+				Set(w[1], string.Join(" ", w.Skip(2)));
+				break;
+			case "show":
+				Show(w.Length > 1 ? w[1] : null);
+				break;
+			case "scene":
+				Engine.LoadNow(w[1]);
+				Frame();
+				break;
+			case "quit":
+				return false;
+			default:
+				Console.WriteLine("unknown command: " + w[0]);
+				break;
+		}
+		return true;
+	}
+
+	/// <summary>One frame, with the touch system's message to the object under the finger.</summary>
+	public static void Frame()
+	{
+		if (touched != null && Input.touchCount > 0)
+		{
+			UnityEngine.Touch t = Input.GetTouch(0);
+			if (t.phase == TouchPhase.Moved) touched.SendMessage("TouchEventMove");
+			else if (t.phase == TouchPhase.Stationary) touched.SendMessage("TouchEventStationary");
+		}
+		Engine.Frame();
+	}
+
+	/// <summary>An object by name, active ones first.</summary>
+	public static GameObject Find(string name)
+	{
+		var all = Engine.AllObjects.Where(g => g.name == name).ToList();
+		var found = all.FirstOrDefault(g => g.activeInHierarchy) ?? all.FirstOrDefault();
+		if (found == null) throw new ArgumentException("no object named " + name);
+		return found;
+	}
+
+	/// <summary>The finger goes down at a screen point (or moves there): the topmost collider under it is touched.</summary>
+	public static void Touch(Vector2 screen)
+	{
+		bool down = Input.touchCount == 0;
+		Input.SetTouch(screen);
+		if (down)
+		{
+			touched = HitTest(screen);
+			if (touched != null)
+			{
+				Console.WriteLine("touch " + touched.name);
+				touched.SendMessage("TouchEventDown");
+			}
+		}
+		Frame();
+	}
+
+	public static void Release()
+	{
+		Input.ReleaseTouch();
+		GameObject up = touched;
+		touched = null;
+		if (up != null) up.SendMessage("TouchEventUp");
+		Frame();
+	}
+
+	/// <summary>Holds the finger still on the object for the given time.</summary>
+	public static void Hold(GameObject target, float seconds)
+	{
+		Vector3 screen = ScreenPoint(target);
+		Input.SetTouch(screen);
+		touched = target;
+		target.SendMessage("TouchEventDown");
+		for (int i = Mathf.RoundToInt(seconds / Time.deltaTime); i > 0; i--) Frame();
+		Release();
+	}
+
+	public static Vector3 ScreenPoint(GameObject target)
+	{
+		Vector3 p = target.transform.position;
+		return new Vector3(p.x + Screen.width / 2f, p.y + Screen.height / 2f, 0f);
+	}
+
+	static GameObject HitTest(Vector2 screen)
+	{
+		Vector3 world = new Vector3(screen.x - Screen.width / 2f, screen.y - Screen.height / 2f, 0f);
+		return Engine.AllObjects.Where(g => g.activeInHierarchy)
+			.SelectMany(g => g.GetComponents<BoxCollider>())
+			.Where(c => c.enabled && Contains(c, world))
+			.OrderBy(c => c.transform.position.z).Select(c => c.gameObject).FirstOrDefault();
+	}
+
+	static bool Contains(BoxCollider c, Vector3 world)
+	{
+		Vector3 s = Vector3.Scale(c.transform.lossyScale, c.size), p = c.transform.position + Vector3.Scale(c.transform.lossyScale, c.center);
+		return Mathf.Abs(world.x - p.x) <= Mathf.Abs(s.x) / 2f && Mathf.Abs(world.y - p.y) <= Mathf.Abs(s.y) / 2f;
+	}
+
+	/// <summary>A composed object of any MonoBehaviour type, for the handlers of other scenes.</summary>
+	public static Component Create(string typeName)
+	{
+		Type type = Type.GetType(typeName + ", Game") ?? Type.GetType(typeName + ", Stubs");
+		if (type == null) throw new ArgumentException("no type " + typeName);
+		return Compose(type);
+	}
+
+	/// <summary>Class.member VALUE: a static field or property of a game class, or a field of the object named.</summary>
+	public static void Set(string target, string value)
+	{
+		int dot = target.LastIndexOf('.');
+		string owner = target.Substring(0, dot), member = target.Substring(dot + 1);
+		Type type = Type.GetType(owner + ", Game") ?? Type.GetType(owner + ", Stubs");
+		object instance = null;
+		if (type == null)
+		{
+			Component c = Find(owner).GetComponents<MonoBehaviour>().First(m => m.GetType().GetField(member, All) != null || m.GetType().GetProperty(member, All) != null);
+			instance = c;
+			type = c.GetType();
+		}
+		const BindingFlags flags = All;
+		FieldInfo f = type.GetField(member, flags);
+		PropertyInfo p = f == null ? type.GetProperty(member, flags) : null;
+		Type valueType = f?.FieldType ?? p.PropertyType;
+		object v = valueType.IsEnum ? Enum.Parse(valueType, value) : Convert.ChangeType(value, valueType, CultureInfo.InvariantCulture);
+		if (f != null) f.SetValue(instance, v);
+		else p.SetValue(instance, v);
+	}
+
+	const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+}
