@@ -49,6 +49,10 @@ public static partial class Host
 			{
 				f.SetValue(owner, Part(owner, t, f.Name, chain, depth));
 			}
+			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(owner) == null)
+			{
+				f.SetValue(owner, Activator.CreateInstance(t)); // a serialized list is never null in a scene
+			}
 		}
 	}
 

@@ -39,7 +39,7 @@ public static partial class Host
 				Frame();
 				break;
 			case "send":
-				Find(w[1]).SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+				Find(w[1]).SendMessage(w[2], Arg(Find(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null));
 				Frame();
 				break;
 			case "hold":
@@ -52,7 +52,8 @@ public static partial class Host
 				Release();
 				break;
 			case "create":
-				Create(w[1]);
+				Component made = Create(w[1]);
+				foreach (string more in w.Skip(2)) made.gameObject.AddComponent(Type.GetType(more + ", Game") ?? Type.GetType(more + ", Stubs"));
 				Frame();
 				break;
 			case "set":
@@ -153,12 +154,22 @@ public static partial class Host
 		return Mathf.Abs(world.x - p.x) <= Mathf.Abs(s.x) / 2f && Mathf.Abs(world.y - p.y) <= Mathf.Abs(s.y) / 2f;
 	}
 
-	/// <summary>A composed object of any MonoBehaviour type, for the handlers of other scenes.</summary>
+	/// <summary>A composed object of any MonoBehaviour type, for the handlers of other scenes; later composed fields
+	/// of that type point at it (Shared).</summary>
 	public static Component Create(string typeName)
 	{
 		Type type = Type.GetType(typeName + ", Game") ?? Type.GetType(typeName + ", Stubs");
 		if (type == null) throw new ArgumentException("no type " + typeName);
-		return Compose(type);
+		return Shared[type] = Compose(type);
+	}
+
+	/// <summary>The text of a send as the receiver's parameter (a number or an enum name) when it takes no string.</summary>
+	static object Arg(GameObject target, string method, string text)
+	{
+		var types = target.GetComponents<MonoBehaviour>().SelectMany(m => m.GetType().GetMethods(All))
+			.Where(m => m.Name == method && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).ToList();
+		if (text == null || types.Count == 0 || types.Contains(typeof(string)) || types.Contains(typeof(object))) return text;
+		return types[0].IsEnum ? Enum.Parse(types[0], text) : Convert.ChangeType(text, types[0], CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>Class.member VALUE: a static field or property of a game class, or a field of the object named.</summary>
@@ -167,6 +178,7 @@ public static partial class Host
 		int dot = target.LastIndexOf('.');
 		string owner = target.Substring(0, dot), member = target.Substring(dot + 1);
 		Type type = Type.GetType(owner + ", Game") ?? Type.GetType(owner + ", Stubs");
+		if (type != null && type.GetField(member, All)?.IsStatic == false) type = null; // an object named as its type (create)
 		object instance = null;
 		if (type == null)
 		{

@@ -28,7 +28,8 @@ public static partial class Host
 		server?.Stop();
 	}
 
-	/// <summary>What a scene file holds. Every scene carries the databases, SaveData and MainManager: those kept
+	/// <summary>What a scene file holds. Every scene carries the databases, SaveData and MainManager (with the scene
+	/// loader SceneManager2): those kept
 	/// from an earlier scene stay, and the scene's own copies destroy themselves.</summary>
 	static void BuildScene(string name)
 	{
@@ -45,7 +46,11 @@ public static partial class Host
 		save.oRMAccessHamster = hamster;
 		save.oRMAccessDeviceId = deviceId;
 		go.SetActive(true);
-		Compose<MainManager>(null, "MainManager");
+		var main = Compose<MainManager>(null, "MainManager", false);
+		main.catFlag = true;
+		main.gameObject.AddComponent<SceneManager2>();
+		main.fillter.SetActive(false);
+		main.gameObject.SetActive(true);
 		if (name == "Cage") BuildCage();
 	}
 
@@ -92,7 +97,9 @@ public static partial class Host
 	{
 		string line = prefix + Path(go) + (go.activeInHierarchy ? "" : " (hidden)");
 		foreach (var label in go.GetComponents<UILabel>()) line += " text \"" + label.text.Replace("\n", "\\n") + "\"";
-		foreach (var sprite in go.GetComponents<UISprite>()) line += " sprite " + sprite.spriteName + (sprite.alpha < 1f ? " alpha " + sprite.alpha.ToString("0.##") : "");
+		foreach (var sprite in go.GetComponents<UISprite>()) line += " sprite " + sprite.spriteName + (sprite.alpha < 1f ? " alpha " + sprite.alpha.ToString("0.##") : "") + (sprite.depth != 0 ? " depth " + sprite.depth : "");
+		if (go.transform.localPosition.z != 0f) line += " z " + go.transform.localPosition.z;
+		foreach (var root in go.GetComponents<UIRoot>()) line += " manualHeight " + root.manualHeight + (root.automatic ? " automatic" : "");
 		Console.WriteLine(line);
 		foreach (Transform child in go.transform)
 			if (all || child.gameObject.activeSelf) Describe(child.gameObject, "  " + new string(' ', prefix.Length), all);

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The puzzle board's state as the tutorial reads it. There is no puzzle engine here: the board,
-/// the hint and the counters are only held.
+/// the hint and the counters are only held; InitBlocks lays a board out and ComboFinish stands for
+/// the end of a combo.
 /// </summary>
 public class BlockManager : MonoBehaviour
 {
@@ -47,4 +48,55 @@ public class BlockManager : MonoBehaviour
 
 	public List<CallMethod> judgeTimingCallMethodList = new List<CallMethod>();
 	public List<CallMethod> comboFinishCallMethodList = new List<CallMethod>();
+
+	/// <summary>
+	/// Lays the board out as a stage file would: rows from the top split by '/', one letter a block:
+	/// 'o' a plain block, 'p' a plain block on a background panel, 'c' a block that clears the stage
+	/// when dropped to the bottom.
+	/// </summary>
+	void InitBlocks(string layout)
+	{
+		blockAttributeList = new List<BlockAttribute> { new BlockAttribute(), new BlockAttribute { clearBlockFlag = true } };
+		string[] rows = layout.Split('/');
+		blockTotalY = rows.Length;
+		blockTotalX = rows[0].Length;
+		blocks = new Block[blockTotalY, blockTotalX];
+		for( int y = 0; y < blockTotalY; y++ ){
+			for( int x = 0; x < blockTotalX; x++ ){
+				Block block = new Block();
+				block.type = (rows[y][x] == 'c') ? 1 : 0;
+				block.sprite = new GameObject("block " + x + "," + y).AddComponent<UISprite>();
+				block.sprite.transform.SetParent(transform);
+				block.sprite.spriteName = (block.type == 1) ? "block_clear" : "block";
+				if( rows[y][x] == 'p' ){
+					block.plateLife = 1;
+					block.plateSprite = new GameObject("panel").AddComponent<UISprite>();
+					block.plateSprite.transform.SetParent(block.sprite.transform);
+					block.plateSprite.spriteName = "panel";
+					block.plateSprite.depth = -1;
+				}
+				blocks[y,x] = block;
+			}
+		}
+	}
+
+	/// <summary>
+	/// A combo has finished: the registered calls are made.
+	/// </summary>
+	public void ComboFinish()
+	{
+		foreach( CallMethod call in comboFinishCallMethodList ){
+			call.Send();
+		}
+	}
+
+	void Update()
+	{
+		// Each block is drawn at its blockPosZ.
+		for( int y = 0; y < blockTotalY; y++ ){
+			for( int x = 0; x < blockTotalX; x++ ){
+				blocks[y,x].sprite.transform.localPosition = new Vector3(x * 60, -y * 60, blocks[y,x].blockPosZ);
+			}
+		}
+	}
 }

@@ -2530,6 +2530,7 @@ public class CatManager : MonoBehaviour
 
     public void CheckUserStroke()
     {
+        if (SaveData.instance.loginStrokeNum == StrokeTiredNum) cageManager.OpenUserTiredWindow();
     }
 
     private bool CheckSlide()

@@ -206,6 +206,7 @@ public class FacebookWindow : MonoBehaviour
             {
                 loginFinishMethod[i]();
             }
+            loginFinishMethod.Clear();
         }
     }
     
@@ -243,6 +244,9 @@ public class FacebookWindow : MonoBehaviour
     void Login_Failure(string result)
     {
         Debug.Log("AAAAAAALoginFailure_" + result);
+        FacebookManager.preLoginSucceededEvent -= Login_LoginSuccess;
+        FacebookManager.loginFailedEvent -= Login_Failure;
+        loginFinishMethod.Clear();
         MainManager.instance.messageWindow.openFlag = false;
         friendWindow.openFlag = false;
     }
@@ -273,6 +277,7 @@ public class FacebookWindow : MonoBehaviour
     
     private void FacebookFinish(string url)
     {
+        FacebookManager.dialogCompletedWithUrlEvent -= FacebookFinish;
         if(!string.IsNullOrEmpty(url))
         {
             SaveData.instance.data.diamondPoint++;
@@ -312,6 +317,7 @@ public class FacebookWindow : MonoBehaviour
             {"picture", appPictureUrl},
             {"caption", Global.country == "JP" ? descriptionJp : descriptionEn},
         };
+        FacebookManager.dialogCompletedWithUrlEvent += FacebookFinish;
         FacebookAndroid.showDialog("stream.publish", parameter);
     }
 

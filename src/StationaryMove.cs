@@ -19,7 +19,7 @@ public class StationaryMove : MonoBehaviour
 	/// </summary>
 	public bool catchFlag;
 	/// <summary>
-	/// Each move while caught, with the move (what the item moved by).
+	/// When it is caught (with no move), then each move while caught, with the move (what the item moved by).
 	/// </summary>
 	public Action<Vector3> catchAction;
 	/// <summary>
@@ -83,6 +83,10 @@ public class StationaryMove : MonoBehaviour
 		{
 			count = 0;
 			catchFlag = true;
+			if (catchAction != null)
+			{
+				catchAction(Vector3.zero);
+			}
 		}
 	}
 

@@ -93,7 +93,7 @@ public class DataTests
 		var save = NewUser();
 		var o = save.oRMAccess;
 		var starter = Assert.Single(save.tbl_user_catList);
-		Assert.Equal((1, 0, 100, 0), (starter.item_id, starter.state03, starter.state04, starter.use_flag));
+		Assert.Equal((1, 0, 100, -1), (starter.item_id, starter.state03, starter.state04, starter.use_flag));
 
 		Assert.True(o.InsertDataItem(Cat.Cat, 2, 0, 0, 0, 120, 0, 0, 0, 0, 0, 0, Use.Get) > starter.id);
 		Assert.Equal(1, o.AddDataState(Cat.Cat, 2, 0, SaveData.EtcData.StrokeCount, 1));
@@ -102,8 +102,8 @@ public class DataTests
 		Assert.Equal(-1, o.AddDataState(Cat.Cat, 9, 0, SaveData.EtcData.StrokeCount, 1));
 
 		save.UpdateItemUseFlag(Cat.Cat, 2, 0, Use.Cage1);
-		Assert.Equal(2, save.tbl_user_catList.Count(c => c.use_flag == 0));
-		Assert.Equal(2, o.GetDataItemList(Cat.Cat, Use.Cage1).Count);
+		Assert.Equal(1, save.tbl_user_catList.Count(c => c.use_flag == 0));
+		Assert.Single(o.GetDataItemList(Cat.Cat, Use.Cage1));
 		o.UpdateName(Cat.Cat, 2, 0, "Hana");
 		o.UpdateDataState(Cat.Cat, 2, 0, (int)ORMAccess.StateType.Scale, 150);
 		o.UpdateDataState(Cat.Cat, 2, 0, 999, SaveData.EtcData.EatCount, 7);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -17,7 +18,13 @@ public static class Play
 		{
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			t.TypeInitializer?.Invoke(null, null);
+			if (t.TypeInitializer == null) continue;
+			// TypeInitializer.Invoke does nothing once the type is initialised: call the initialiser's code itself.
+			var init = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+			ILGenerator il = init.GetILGenerator();
+			il.Emit(OpCodes.Call, t.TypeInitializer);
+			il.Emit(OpCodes.Ret);
+			((Action)init.CreateDelegate(typeof(Action)))();
 		}
 		string dir = Path.Combine(Path.GetTempPath(), "hamster-tests", Guid.NewGuid().ToString("N"), "files");
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);

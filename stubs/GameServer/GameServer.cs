@@ -11,7 +11,8 @@ using System.Web;
 using Newtonsoft.Json.Linq;
 
 /// <summary>Answers every request with a JSON object: the posted form fields (as text), "status": true, "eof": true,
-/// and "user_id", one number kept per "device_id" (the same device id gets the same user id). Prints what it got.</summary>
+/// and "user_id", one number kept per "device_id" (the same device id gets the same user id), with that id as "deviceId".
+/// Prints what it got.</summary>
 public class GameServer
 {
 	readonly HttpListener listener = new HttpListener();
@@ -89,6 +90,7 @@ public class GameServer
 				userIds[deviceId] = userId;
 			}
 			answer["user_id"] = userId;
+			answer["deviceId"] = deviceId;
 		}
 		answer["status"] = true;
 		answer["eof"] = true;

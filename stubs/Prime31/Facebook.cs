@@ -1,4 +1,4 @@
-// Stand-in for Prime31's Facebook plugin: Facebook (graph requests) and the Texture isBogus check; no network is reached.
+// Stand-in for Prime31's Facebook plugin: Facebook (graph requests, answered on the next frame) and the Texture isBogus check; no network is reached.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,22 +32,25 @@ namespace Prime31
 		}
 
 		/// <summary>Answers the graph path from Facebook.graph, decoded to Dictionary/List/values as the plugin does;
-		/// an error without a session or for a path the graph does not hold.</summary>
+		/// an error without a session or for a path the graph does not hold. The answer comes on the next frame, as
+		/// the plugin's request does.</summary>
 		public void get(string graphPath, Dictionary<string, object> parameters, Action<string, object> completionHandler)
 		{
 			Debug.Log("Facebook: GET " + graphPath);
+			string json;
 			if (string.IsNullOrEmpty(accessToken))
 			{
-				completionHandler("no Facebook session", null);
-				return;
+				GraphRequests.Later(() => completionHandler("no Facebook session", null));
 			}
-			string json;
-			if (!graph.TryGetValue(graphPath, out json))
+			else if (!graph.TryGetValue(graphPath, out json))
 			{
-				completionHandler("no graph node for " + graphPath, null);
-				return;
+				GraphRequests.Later(() => completionHandler("no graph node for " + graphPath, null));
 			}
-			completionHandler(null, Decode(JToken.Parse(json)));
+			else
+			{
+				object result = Decode(JToken.Parse(json));
+				GraphRequests.Later(() => completionHandler(null, result));
+			}
 		}
 
 		static object Decode(JToken token)
@@ -55,6 +58,33 @@ namespace Prime31
 			if (token is JObject o) return o.Properties().ToDictionary(p => p.Name, p => Decode(p.Value));
 			if (token is JArray a) return a.Select(Decode).ToList();
 			return ((JValue)token).Value;
+		}
+	}
+
+	/// <summary>The hidden object that delivers the graph answers on the next frame.</summary>
+	public class GraphRequests : MonoBehaviour
+	{
+		static GraphRequests runner;
+		readonly List<Action> answers = new List<Action>();
+
+		public static void Later(Action answer)
+		{
+			if (runner == null)
+			{
+				runner = new GameObject("FacebookGraph").AddComponent<GraphRequests>();
+				DontDestroyOnLoad(runner.gameObject);
+			}
+			runner.answers.Add(answer);
+		}
+
+		void Update()
+		{
+			List<Action> due = new List<Action>(answers);
+			answers.Clear();
+			foreach (Action answer in due)
+			{
+				answer();
+			}
 		}
 	}
 

@@ -81,12 +81,14 @@ namespace UnityEngine
 		public Vector3 position
 		{
 			get { return parentValue == null ? localPosition : parentValue.position + Vector3.Scale(parentValue.lossyScale, localPosition); }
-			set
-			{
-				if (parentValue == null) { localPosition = value; return; }
-				Vector3 s = parentValue.lossyScale, d = value - parentValue.position;
-				localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
-			}
+			set { localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
+		}
+
+		/// <summary>A world point in this transform's space (no rotation, as position).</summary>
+		public Vector3 InverseTransformPoint(Vector3 position)
+		{
+			Vector3 s = lossyScale, d = position - this.position;
+			return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
 		}
 
 		public Vector3 lossyScale { get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); } }
@@ -119,7 +121,7 @@ namespace UnityEngine
 
 	public partial class Behaviour : Component
 	{
-		bool enabledValue = true;
+		internal bool enabledValue = true;
 		internal bool awake, started;
 
 		public bool enabled

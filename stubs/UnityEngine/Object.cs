@@ -84,6 +84,7 @@ namespace UnityEngine
 			{
 				if (c is Transform) continue;
 				var copy = (Component)Activator.CreateInstance(c.GetType());
+				if (c is Behaviour b) ((Behaviour)copy).enabledValue = b.enabled;
 				go.Attach(copy);
 				map[c] = copy;
 			}

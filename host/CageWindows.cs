@@ -1,0 +1,154 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Host
+{
+	/// <summary>
+	/// The cage's windows as the missing scene file held them: each window's labels and buttons inside it, the
+	/// window titles, and the buttons (TouchMessage) that send the cage's messages by name.
+	/// </summary>
+	static partial void WireWindows(CageManager cage)
+	{
+		GameObject c = cage.gameObject;
+		// The hamster app: the first name asked for is the house's, after the help pages.
+		MainManager.instance.catFlag = true;
+
+		// Hamster selection: the hamster button, the window with its icons, and the "hamster" message window.
+		CatSelectWindow select = cage.catSelectWindow;
+		select.name = "CatSelect";
+		MessageWindow selectWindow = Titled(select.catSelectWindow, "HamsterWindow", "ハムスター", "Hamsters");
+		Button(c, "HamsterButton", c, "OpenCatSelectWindow", null, c, "SetFinger", "1");
+		Button(selectWindow.gameObject, "HamsterCloseButton", selectWindow.gameObject, "Close", null, c, "CheckCatDisp", null);
+		Into(selectWindow, select.desLabel, cage.catDraggablePanel);
+		Object.Destroy(select.catIconBase.gameObject);
+		select.catIconBase = IconBase(cage, cage.catDraggablePanel.transform);
+		select.button.name = "CapacityBuyButton";
+		select.button.successCallMethodList.Add(new CallMethod(select.gameObject, "SetDesLabel", null));
+		MessageWindow over = Titled(cage.catOverWindow, "HamsterMessageWindow", "ハムスター", "Hamster");
+		Into(over, select.catBuyButtonObject, select.selectButtonObject, select.catOverBackButton);
+		select.selectButtonLabel.transform.SetParent(select.selectButtonObject.transform);
+		Button(select.catOverBackButton, null, over.gameObject, "Close", null, null, null, null);
+
+		// A hamster's status, with its own name window for the hamster's name.
+		CatStatusWindow status = cage.catStatusWindow;
+		MessageWindow statusWindow = Titled(status.window, "StatusWindow", "ステータス", "Status");
+		Into(statusWindow, status.catSprite, status.nameLabel, status.strokeLabel, status.eatLabel, status.loveGauge);
+		status.loveGauge.spriteName = "love_gauge";
+		Button(statusWindow.gameObject, "RenameButton", status.gameObject, "OpenNameInput", null, null, null, null);
+		Button(statusWindow.gameObject, "StatusCloseButton", statusWindow.gameObject, "Close", null, null, null, null);
+		if (status.nameInputWindow == cage.nameInputWindow)
+			status.nameInputWindow = Compose<NameInputWindow>(status.transform, "HamsterNameInput", false);
+		status.nameInputWindow.catNameFlag = true;
+		status.nameInputWindow.gameObject.SetActive(true);
+		NameWindow(status.nameInputWindow, cage, "HamsterNameWindow");
+
+		// First visit: the help pages (a click turns the page) and the user's (house) name.
+		HelpManager help = cage.catHelpManager;
+		MessageWindow helpWindow = Titled(help.helpWindow, "HelpWindow", "遊び方", "How to play");
+		for (int i = 1; i <= 3; i++)
+		{
+			var page = new GameObject("HelpPage" + i);
+			page.transform.SetParent(helpWindow.transform);
+			page.AddComponent<UISprite>().spriteName = "help_" + i;
+			help.pageList.Add(page);
+		}
+		Button(helpWindow.gameObject, null, help.gameObject, "NextPage", null, null, null, null);
+		NameWindow(cage.nameInputWindow, cage, "NameWindow");
+		Object.Destroy(cage.nameInputMessageWindowPanel.gameObject);
+		cage.nameInputMessageWindowPanel = cage.nameInputWindow.window;
+
+		// The finger tutorial's finger and speech bubble.
+		cage.finger.spriteName = "finger";
+		cage.finger.gameObject.SetActive(false);
+		cage.tutorialLabel.transform.SetParent(cage.tutorialMessage.transform);
+		cage.tutorialMessage.SetActive(false);
+		cage.trainingLevelWindow.SetActive(false);
+
+		// The furniture shop: its button, a tab per category, a "use" button per owned item, close.
+		ShopWindow shop = cage.furniturShopWindow;
+		MessageWindow shopWindow = Titled(shop.window, "ShopWindow", "お店", "Shop");
+		Into(shopWindow, shop.itemLabel, cage.shopDraggablePanel, cage.shopTabDraggablePanel);
+		GameObject shopButton = cage.furnitureShopButtonCollider != null ? cage.furnitureShopButtonCollider.gameObject : c;
+		if (shopButton == c) cage.furnitureShopButtonCollider = (shopButton = new GameObject("furnitureShopButton")).AddComponent<BoxCollider>();
+		shopButton.transform.SetParent(c.transform);
+		Button(shopButton, null, shop.gameObject, "Open", null, null, null, null);
+		for (var category = BuyDiamondWindow.Category.Bed; category <= BuyDiamondWindow.Category.Slide; category++)
+			Button(cage.shopTabDraggablePanel.gameObject, "Tab" + category, shop.gameObject, "SelectTab", category.ToString(), null, null, null);
+		for (int i = 1; i <= 5; i++)
+			Button(cage.shopDraggablePanel.gameObject, "UseButton" + i, shop.gameObject, "Use", i.ToString(), null, null, null);
+		Button(shopWindow.gameObject, "ShopCloseButton", shop.gameObject, "Close", null, null, null, null);
+
+		// The menu (help again, the name), and the tired windows.
+		MessageWindow menu = Titled(cage.menuWindow, "MenuWindow", "メニュー", "Menu");
+		Button(c, "MenuButton", c, "OpenMenuWindow", null, null, null, null);
+		Button(menu.gameObject, "HelpButton", menu.gameObject, "Close", null, help.gameObject, "OpenHelp", null);
+		Button(menu.gameObject, "UserNameButton", menu.gameObject, "Close", null, cage.nameInputWindow.gameObject, "Open", null);
+		Button(menu.gameObject, "MenuCloseButton", menu.gameObject, "Close", null, null, null, null);
+		MessageWindow tired = Titled(cage.userTiredWindow, "TiredWindow", "お知らせ", "Notice");
+		Button(tired.gameObject, "TiredCloseButton", tired.gameObject, "Close", null, null, null, null);
+		MessageWindow tiredMax = Titled(cage.userTiredMaxWindow, "TiredMaxWindow", "お知らせ", "Notice");
+		Into(tiredMax, cage.buyLifeLabel);
+		Button(tiredMax.gameObject, "TiredMaxCloseButton", tiredMax.gameObject, "Close", null, null, null, null);
+	}
+
+	/// <summary>A window's name and its title in both languages.</summary>
+	static MessageWindow Titled(MessageWindow window, string name, string titleJp, string titleEn)
+	{
+		window.name = name;
+		window.titleJp = titleJp;
+		window.titleEn = titleEn;
+		return window;
+	}
+
+	/// <summary>Puts parts inside a window, so they show and hide with it.</summary>
+	static void Into(MessageWindow window, params Object[] parts)
+	{
+		foreach (Object part in parts)
+			(part is GameObject go ? go.transform : ((Component)part).transform).SetParent(window.transform);
+	}
+
+	/// <summary>A button (on a new child of parent, or on the object itself when name is null) whose click sends
+	/// one or two messages.</summary>
+	static GameObject Button(GameObject parent, string name, GameObject target, string method, string param, GameObject target2, string method2, string param2)
+	{
+		GameObject go = parent;
+		if (name != null)
+		{
+			go = new GameObject(name);
+			go.transform.SetParent(parent.transform);
+		}
+		var touch = go.AddComponent<TouchMessage>();
+		touch.sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method, stringParam = param });
+		if (target2 != null) touch.sendObjects.Add(new TouchMessage.SendObject { sendObject = target2, methodName = method2, stringParam = param2 });
+		return go;
+	}
+
+	/// <summary>A name window: the input and title inside it, its OK button, the cage's help pages.</summary>
+	static void NameWindow(NameInputWindow nameWindow, CageManager cage, string windowName)
+	{
+		MessageWindow window = Titled(nameWindow.window, windowName, "名前", "Name");
+		Into(window, nameWindow.inputName, nameWindow.titleText);
+		Button(window.gameObject, "NameOkButton", nameWindow.gameObject, "SaveUserName", null, null, null, null);
+		if (nameWindow.catHelpManager != cage.catHelpManager) Object.Destroy(nameWindow.catHelpManager.gameObject);
+		nameWindow.catHelpManager = cage.catHelpManager;
+	}
+
+	/// <summary>The icon template: a copy of the hamster template shown as an icon (CatManager.iconFlag) with the
+	/// icon's marks; CatSelectWindow names its copies "CatIcon&lt;no&gt;_&lt;id&gt;".</summary>
+	static CatIcon IconBase(CageManager cage, Transform parent)
+	{
+		CatManager cat = Object.Instantiate(cage.catBase);
+		cat.name = "CatIconBase";
+		cat.transform.SetParent(parent);
+		cat.transform.localPosition = new Vector3(-165f, 150f, 0f);
+		cat.iconFlag = true;
+		cat.cageManager = cage;
+		var icon = cat.gameObject.AddComponent<CatIcon>();
+		icon.catManager = cat;
+		Fill(icon, new List<Component> { icon }, 1);
+		icon.checkSprite.spriteName = "icon_check";
+		icon.lockSprite.spriteName = "icon_lock";
+		icon.loveSprite.spriteName = "icon_love";
+		return icon;
+	}
+}
