@@ -457,19 +457,6 @@ public class CageManager : MonoBehaviour
 	{
 		MainManager.instance.AllSpriteTranslationInit();
 
-		// The user's totals (-1 until read): strokes and meals of the owned hamsters, and how many are at love max.
-		if (CatManager.StrokeNum < 0)
-		{
-			CatManager.StrokeNum = CatManager.EatNum = CatManager.LoveMaxNum = 0;
-			foreach (Tbl_User_Item cat in SaveData.instance.tbl_user_catList)
-			{
-				Mst_Cat master = SaveData.instance.SearchCat(cat.item_id);
-				CatManager.StrokeNum += cat.state01;
-				CatManager.EatNum += cat.state02;
-				if (CatManager.CheckLoveMax(cat.state01, cat.state02, cat.item_id, cat.state03, master.need_stroke, master.need_eat)) CatManager.LoveMaxNum++;
-			}
-		}
-
 		MainManager.instance.SetBGM(MainManager.BgmType.BgmCage);
 	}
 	void Start()

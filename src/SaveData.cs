@@ -135,6 +135,18 @@ public class SaveData : MonoBehaviour
 		this.collectionList = this.oRMAccessMst.GetMstCollectionAll();
 		this.trainingList = this.oRMAccessMst.GetMstTrainingAll();
 		this.oldUser = this.oRMAccessHamster.GetUser();
+		// CatManager's totals (-1 until read): strokes and meals of the owned hamsters, and how many are at love max.
+		CatManager.StrokeNum = CatManager.EatNum = CatManager.LoveMaxNum = 0;
+		foreach (Tbl_User_Item cat in this.tbl_user_catList)
+		{
+			Mst_Cat master = this.SearchCat(cat.item_id);
+			CatManager.StrokeNum += cat.state01;
+			CatManager.EatNum += cat.state02;
+			if (CatManager.CheckLoveMax(cat.state01, cat.state02, cat.item_id, cat.state03, master.need_stroke, master.need_eat))
+			{
+				CatManager.LoveMaxNum++;
+			}
+		}
 		Global.deviceId = this.oRMAccessDeviceId.GetDeviceId();
 		if (string.IsNullOrEmpty(Global.deviceId))
 		{

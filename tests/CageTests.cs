@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 using Cat = ORMAccess.CategoryType;
 using Motion = CatManager.MotionType;
 using Use = ORMAccess.UseFlagType;
@@ -12,28 +13,9 @@ using Use = ORMAccess.UseFlagType;
 [Collection("engine")]
 public class CageTests
 {
-	static readonly List<string> log = new List<string>();
-
-	static void Run(params string[] lines)
-	{
-		foreach (string line in lines) Host.Execute(line);
-	}
-
 	static void Frames(int n)
 	{
 		for (int i = 0; i < n; i++) Host.Frame();
-	}
-
-	/// <summary>A new player after the first visit (help pages, house name) who put hamster 1 in the cage.</summary>
-	static CageManager InCage()
-	{
-		Play.NewPlayer();
-		log.Clear();
-		Debug.Logger = line => { log.Add(line); Console.WriteLine(line); };
-		Host.Start();
-		Run("click HelpWindow", "click HelpWindow", "click HelpWindow", "set inputName.value Hamu", "click NameOkButton",
-			"click HamsterButton", "click CatIcon1_0", "click HamsterCloseButton");
-		return Play.Cage;
 	}
 
 	static CatManager Hamster(CageManager cage) { return cage.catList.First(c => c.gameObject.activeSelf); }
@@ -149,7 +131,7 @@ public class CageTests
 		cat.ChangeMotion(Motion.Eat);
 		Run("hold Cat1 0");
 		Assert.Equal(Motion.Angry, cat.motionType);
-		Assert.Contains("Sound: Cry", log);
+		Assert.Contains("Sound: Cry", Log);
 		Assert.Equal(1, Row(Cat.Cat, 1).state01);
 		Assert.Empty(Engine.Errors);
 	}
@@ -259,9 +241,9 @@ public class CageTests
 		Assert.True(cage.wheel.useFlag);
 		Until(() => cat.motionType != Motion.Wheel, 300);
 		Assert.True(cage.wheel.rotationPower >= 40f);
-		log.Clear();
+		Log.Clear();
 		UntilAt(cat, cage.wheel.transform.localPosition, Motion.GiveUp);
-		Assert.Contains("Sound: Cry", log);
+		Assert.Contains("Sound: Cry", Log);
 
 		// The slide: entered from its right; dragging it throws the hamster off angry.
 		UntilAt(cat, cage.slide.transform.localPosition + new Vector3(40f, 0f, 0f), Motion.Slide);

@@ -5,63 +5,41 @@ using ObveZa.Android.Billing;
 using ObveZa.MonoBehaviour.WWW.Json;
 using UnityEngine;
 using Xunit;
+using static Play;
 using Facebook = Prime31.Facebook;
 
 /// <summary>The game server calls, purchases, Facebook and rewarded videos (issue 6), run through the host's commands.</summary>
 [Collection("engine")]
 public class ServerTests
 {
-	static readonly List<string> log = new List<string>();
-
-	/// <summary>A new player's start, then a scene with only the databases, SaveData and MainManager (the other
-	/// scenes these handlers sit in); the log is kept from here on.</summary>
-	static void Scene(string name = "Title")
-	{
-		Play.Start();
-		Host.Execute("scene " + name);
-		Engine.Errors.Clear();
-		log.Clear();
-		Debug.Logger = line => { log.Add(line); Console.WriteLine(line); };
-	}
-
-	static void Run(params string[] lines)
-	{
-		foreach (string line in lines) Host.Execute(line);
-	}
-
-	static T Get<T>() where T : Component
-	{
-		return Engine.AllObjects.Select(g => g.GetComponent<T>()).Last(c => c != null);
-	}
-
 	static int Saved(SaveData.DataId id) { return SaveData.instance.oRMAccess.GetDataInt((int)id).Data; }
 
 	[Fact]
 	public void SampleJsonLogsTheUserStatusOnceAndStopsAfterAFailure()
 	{
-		Scene();
+		Scene("Title");
 		Run("create SampleJson", "frames 3");
-		int answer = log.IndexOf("mode : Success");
-		Assert.True(answer >= 0, string.Join("\n", log));
-		Assert.True(int.Parse(log[answer + 1]) > 0);
-		Assert.Equal(new[] { "123456789", "True", "True" }, log.Skip(answer + 2).Take(3));
-		Assert.Single(log, l => l.StartsWith("mode : ") && l != "mode : Ready" && l != "mode : Loading");
+		int answer = Log.IndexOf("mode : Success");
+		Assert.True(answer >= 0, string.Join("\n", Log));
+		Assert.True(int.Parse(Log[answer + 1]) > 0);
+		Assert.Equal(new[] { "123456789", "True", "True" }, Log.Skip(answer + 2).Take(3));
+		Assert.Single(Log, l => l.StartsWith("mode : ") && l != "mode : Ready" && l != "mode : Loading");
 		Assert.Null(Get<SampleJson>().operation);
 
 		string server = Environment.GetEnvironmentVariable(JsonManager.ServerSetting);
 		try
 		{
 			Environment.SetEnvironmentVariable(JsonManager.ServerSetting, "http://127.0.0.1:1");
-			log.Clear();
+			Log.Clear();
 			Run("create SampleJson", "frames 3");
 		}
 		finally
 		{
 			Environment.SetEnvironmentVariable(JsonManager.ServerSetting, server);
 		}
-		Assert.Contains("通信が失敗", log);
-		Assert.Equal("mode : Failure", log.Last(l => l.StartsWith("mode : ")));
-		Assert.Single(log, "mode : Failure");
+		Assert.Contains("通信が失敗", Log);
+		Assert.Equal("mode : Failure", Log.Last(l => l.StartsWith("mode : ")));
+		Assert.Single(Log, "mode : Failure");
 		Assert.Null(Get<SampleJson>().operation);
 		Assert.Empty(Engine.Errors);
 	}
@@ -69,7 +47,7 @@ public class ServerTests
 	[Fact]
 	public void GetCatDataSendsOneRequestAtATimeAndCallsBackOnSuccess()
 	{
-		Scene();
+		Scene("Title");
 		var called = new List<int>();
 		Assert.True(SaveData.instance.SendGetCatData(2, 1, 100, ORMAccess.CategoryType.Cat, (no, id, scale) => called.Add(no)));
 		Assert.False(SaveData.instance.SendGetCatData(3, 1, 100, ORMAccess.CategoryType.Cat, (no, id, scale) => called.Add(no)));
@@ -78,7 +56,7 @@ public class ServerTests
 		Assert.True(SaveData.instance.SendGetCatData(3, 1, 100, ORMAccess.CategoryType.Cat, (no, id, scale) => called.Add(no)));
 		Run("frames 2");
 		Assert.Equal(new[] { 2, 3 }, called);
-		Assert.Contains(log, l => l.StartsWith("POST ") && l.EndsWith("/jewels7web/rest/user/getCatData"));
+		Assert.Contains(Log, l => l.StartsWith("POST ") && l.EndsWith("/jewels7web/rest/user/getCatData"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -111,7 +89,7 @@ public class ServerTests
 		Assert.Equal("diamond_02", buy.itemSprite.spriteName);
 
 		Run("click buyWindow");
-		Assert.Contains("BuyFailure", log);
+		Assert.Contains("BuyFailure", Log);
 		Assert.False(buy.window.openFlag);
 		Assert.False(other.openFlag);
 		Assert.Equal(0, SaveData.instance.data.diamondPoint);
@@ -159,24 +137,24 @@ public class ServerTests
 	[Fact]
 	public void WithoutASessionALoginFailsClosesTheWindowsAndLeavesNothingForTheNextLogin()
 	{
-		Scene();
+		Scene("Title");
 		try
 		{
 			Run("set Global.country US", "create FacebookWindow", "send FacebookWindow OpenFriendWindow");
 			var facebook = Get<FacebookWindow>();
-			Assert.Contains("AAAAAAALoginFailure_no Facebook account on this device", log);
+			Assert.Contains("AAAAAAALoginFailure_no Facebook account on this device", Log);
 			Assert.False(facebook.friendWindow.openFlag);
 			Assert.False(MainManager.instance.messageWindow.openFlag);
 			Run("send FacebookWindow PostFacebook");
-			Assert.Equal(2, log.Count(l => l.StartsWith("AAAAAAALoginFailure_")));
+			Assert.Equal(2, Log.Count(l => l.StartsWith("AAAAAAALoginFailure_")));
 			Assert.Equal(0, SaveData.instance.data.diamondPoint);
 
 			// The account appears: one post, once, and no "once a day" left over from the failed tries.
 			Account();
-			log.Clear();
+			Log.Clear();
 			Run("send FacebookWindow PostFacebook", "frames 5");
-			Assert.Single(log, l => l.StartsWith("Facebook: login"));
-			Assert.Single(log, l => l.StartsWith("Facebook: dialog stream.publish"));
+			Assert.Single(Log, l => l.StartsWith("Facebook: login"));
+			Assert.Single(Log, l => l.StartsWith("Facebook: dialog stream.publish"));
 			Assert.Equal(1, SaveData.instance.data.diamondPoint);
 			Assert.False(MainManager.instance.messageWindow.openFlag);
 		}
@@ -190,7 +168,7 @@ public class ServerTests
 	[Fact]
 	public void WithASessionFriendRowsAppRequestsAndAPostOnceADay()
 	{
-		Scene();
+		Scene("Title");
 		try
 		{
 			Run("set Global.country US", "create FacebookWindow");
@@ -212,7 +190,7 @@ public class ServerTests
 			Assert.False(rows[2].buttonText.gameObject.activeSelf);
 			Assert.Empty(rows[2].button.sendObjects);
 			Assert.Equal(1, PlayerPrefs.GetInt("AppRequestFriend_cy", 0));
-			Assert.Contains(log, l => l.StartsWith("POST ") && l.EndsWith("/jewels7web/rest/history/insertUserAction"));
+			Assert.Contains(Log, l => l.StartsWith("POST ") && l.EndsWith("/jewels7web/rest/history/insertUserAction"));
 			Assert.Equal(1, SaveData.instance.data.diamondPoint);
 
 			Run("send FacebookWindow PostFacebook");
@@ -236,7 +214,7 @@ public class ServerTests
 		Run("create UnityAdsButton");
 		Assert.False(Get<UnityAdsButton>().transform.Find("buttonObject").gameObject.activeSelf);
 
-		Scene();
+		Scene("Title");
 		Run("create UnityAdsButton");
 		var heart = Host.Find("heartSprite").GetComponent<UISprite>();
 		Assert.True(Host.Find("buttonObject").activeSelf);
@@ -245,7 +223,7 @@ public class ServerTests
 		Run("frames 1");
 		Assert.Equal(1, SaveData.instance.data.unityAdsHeartNum);
 		Assert.False(Host.Find("loadWindow").activeSelf);
-		Assert.Contains(log, l => l.StartsWith("POST ") && l.EndsWith("/Jewels7_2Web/rest//history/insertUserAction"));
+		Assert.Contains(Log, l => l.StartsWith("POST ") && l.EndsWith("/Jewels7_2Web/rest//history/insertUserAction"));
 		Run("frames 1");
 		Assert.InRange(heart.fillAmount, 0.001f, 0.1f);
 		Run("frames 30");
@@ -266,7 +244,7 @@ public class ServerTests
 	[Fact]
 	public void ChartboostPaysOnceWhicheverComesLastAndAppLovinPaysOnApproval()
 	{
-		Scene();
+		Scene("Title");
 		Run("create UnityAdsButton");
 		// Chartboost's reward before its close: the close pays.
 		UnityAdsButton.VideoPlaying = true;
@@ -292,19 +270,13 @@ public class ServerTests
 	[Fact]
 	public void CageStrokesAndMealsReachTheAchievementsAndTheButtonIsHiddenWithoutLogin()
 	{
-		Play.NewPlayer();
-		log.Clear();
-		Debug.Logger = line => { log.Add(line); Console.WriteLine(line); };
-		Host.Start();
-		Run("click HelpWindow", "click HelpWindow", "click HelpWindow", "set inputName.value Hamu", "click NameOkButton",
-			"click HamsterButton", "click CatIcon1_0", "click HamsterCloseButton");
-		var cage = Play.Cage;
+		var cage = InCage();
 		Assert.False(cage.achieveButton.activeSelf);
 
 		var cat = cage.catList.First(c => c.gameObject.activeSelf);
 		cat.ChangeMotion(CatManager.MotionType.None);
 		Run("hold Cat1 0");
-		Assert.Single(log, "GooglePlayGames: check stroke achievements (not logged in)");
+		Assert.Single(Log, "GooglePlayGames: check stroke achievements (not logged in)");
 
 		Run("click TabBowl", "click UseButton1", "hold Bowl 0");
 		for (int i = 0; i < 100 && cat.motionType != CatManager.MotionType.Eat; i++)
@@ -314,7 +286,7 @@ public class ServerTests
 			cat.motionTimer = cat.motionTime;
 			Host.Frame();
 		}
-		Assert.Single(log, "GooglePlayGames: check eat achievements (not logged in)");
+		Assert.Single(Log, "GooglePlayGames: check eat achievements (not logged in)");
 		Assert.Empty(Engine.Errors);
 	}
 }

@@ -3,44 +3,23 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>The stage-side handlers and the small handlers (issue 7), each run through the host's commands.</summary>
 [Collection("engine")]
 public class StageTests
 {
-	/// <summary>A new player's start, then a scene with only the databases, SaveData and MainManager, as the
-	/// puzzle scene begins; errors from here on are the handlers'.</summary>
-	static void Stage()
-	{
-		Play.Start();
-		Host.Execute("scene Stage");
-		Engine.Errors.Clear();
-	}
-
-	static void Run(params string[] lines)
-	{
-		foreach (string line in lines) Host.Execute(line);
-	}
-
-	static T Get<T>() where T : Component
-	{
-		return Engine.AllObjects.Select(g => g.GetComponent<T>()).First(c => c != null);
-	}
-
 	static List<string> Logged(params string[] lines)
 	{
-		var log = new List<string>();
-		Action<string> keep = Debug.Logger;
-		Debug.Logger = log.Add;
-		try { Run(lines); }
-		finally { Debug.Logger = keep; }
-		return log;
+		Log.Clear();
+		Run(lines);
+		return Log;
 	}
 
 	[Fact]
 	public void Stage1TeachesLinesThenThePanelUntilATouch()
 	{
-		Stage();
+		Scene("Stage");
 		Run("set StageData.stageNumber 1", "create BlockManager", "send BlockManager InitBlocks opo/oop", "create Tutorial");
 		var blocks = Get<BlockManager>();
 		var tutorial = Get<Tutorial>();
@@ -70,7 +49,7 @@ public class StageTests
 	[Fact]
 	public void Stage1MessageWaitsForTheBoardAndStopsAtTheResult()
 	{
-		Stage();
+		Scene("Stage");
 		Run("create BlockManager", "send BlockManager InitBlocks oo/oo", "create Tutorial");
 		var blocks = Get<BlockManager>();
 		var tutorial = Get<Tutorial>();
@@ -93,7 +72,7 @@ public class StageTests
 	[Fact]
 	public void Stage2StartsAtThePanelStepInJapanese()
 	{
-		Stage();
+		Scene("Stage");
 		Run("set Global.country JP", "set StageData.stageNumber 2", "create BlockManager", "send BlockManager InitBlocks pc/oo", "create Tutorial");
 		var blocks = Get<BlockManager>();
 		Assert.Equal("後ろのパネルを壊しましょう", Get<Tutorial>().messageWindow.text);
@@ -106,7 +85,7 @@ public class StageTests
 	[Fact]
 	public void Stage7BringsClearBlocksForwardUntilATouch()
 	{
-		Stage();
+		Scene("Stage");
 		Run("set StageData.stageNumber 7", "create BlockManager", "send BlockManager InitBlocks pc/oo", "create Tutorial", "frames 1");
 		var blocks = Get<BlockManager>();
 		Assert.Equal(-500f, blocks.blocks[0, 1].blockPosZ);
@@ -124,7 +103,7 @@ public class StageTests
 	{
 		foreach (string[] setting in new[] { new[] { "Normal", "3" }, new[] { "Difficult", "1" } })
 		{
-			Stage();
+			Scene("Stage");
 			Run("set WorldManager.worldMode " + setting[0], "set StageData.stageNumber " + setting[1],
 				"create BlockManager", "send BlockManager InitBlocks pc/oo", "create Tutorial", "touch 240 400", "release");
 			var blocks = Get<BlockManager>();
@@ -140,7 +119,7 @@ public class StageTests
 	[Fact]
 	public void WatchedVideoAddsATouchAndPostsTheAction()
 	{
-		Stage();
+		Scene("Stage");
 		Run("create UnityAdsButtonStage", "set stagemodemanager.restTouch 3", "send rewardWindow Open");
 		var stage = Get<StageModeManager>();
 		Assert.True(stage.rewardWindow.openFlag);
@@ -156,7 +135,7 @@ public class StageTests
 	[Fact]
 	public void CloudsFollowTheWorldMode()
 	{
-		Stage();
+		Scene("Stage");
 		var expected = new Dictionary<string, string> { { "Normal", "object_1" }, { "Difficult", "object_1_2" }, { "Special", "object_1_3" } };
 		foreach (var mode in expected)
 		{
@@ -173,7 +152,7 @@ public class StageTests
 	[Fact]
 	public void UIRootHeightFollowsTheScreensAspect()
 	{
-		Stage();
+		Scene("Stage");
 		int width = Screen.width, height = Screen.height;
 		try
 		{
@@ -197,7 +176,7 @@ public class StageTests
 	[Fact]
 	public void MoreButtonOpensItsAddressAndInputNameShowsTheText()
 	{
-		Stage();
+		Scene("Stage");
 		Run("create MoreButton");
 		Assert.Contains("OpenURL http://games.example/", Logged("click MoreButton"));
 

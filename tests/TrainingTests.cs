@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 using Category = BuyDiamondWindow.Category;
 
 /// <summary>Training level, coins, stamina recovery, collection, achievements, unlock windows and granting items
@@ -10,22 +11,6 @@ using Category = BuyDiamondWindow.Category;
 [Collection("engine")]
 public class TrainingTests
 {
-	/// <summary>A new player (English) past the help pages and the name, with hamster 1 in the cage.</summary>
-	static CageManager Start()
-	{
-		Play.NewPlayer();
-		Global.country = "US";
-		Host.Start();
-		Run("click HelpWindow", "click HelpWindow", "click HelpWindow", "set inputName.value Hamu", "click NameOkButton",
-			"click HamsterButton", "click CatIcon1_0", "click HamsterCloseButton");
-		return Play.Cage;
-	}
-
-	static void Run(params string[] lines)
-	{
-		foreach (string line in lines) Host.Execute(line);
-	}
-
 	static void Stroke(int times = 1)
 	{
 		for (int i = 0; i < times; i++) Run("set Cat1.motionType None", "send Cat1 TouchEventDown");
@@ -33,16 +18,12 @@ public class TrainingTests
 
 	static bool Open(string name) { return Host.Find(name).activeInHierarchy; }
 
-	static string Text(string name) { return Host.Find(name).GetComponent<UILabel>().text; }
-
-	static string SpriteName(string name) { return Host.Find(name).GetComponent<UISprite>().spriteName; }
-
 	static SaveData.Data Data { get { return SaveData.instance.data; } }
 
 	[Fact]
 	public void StrokesEarnExpSpendStaminaAndLevelUp()
 	{
-		Start();
+		InCage("US");
 		Stroke();
 		Assert.Equal(1, Data.trainingExp);
 		Assert.Equal(4, SaveData.instance.TrainingStamina);
@@ -92,7 +73,7 @@ public class TrainingTests
 	[Fact]
 	public void ExpStopsAtTheLastRowAndNothingIsEarnedWithoutStamina()
 	{
-		Start();
+		InCage("US");
 		Data.trainingExp = 149;
 		Stroke();
 		Assert.Equal(150, Data.trainingExp);
@@ -115,7 +96,7 @@ public class TrainingTests
 	[Fact]
 	public void StrokesGiveCoinsWithEffectAndFadingCount()
 	{
-		Start();
+		InCage("US");
 		Stroke();
 		Assert.Equal(1, Data.coinNum);
 		var effects = Engine.AllObjects.Select(g => g.GetComponent<TrainingEffect>()).Where(e => e != null && e.gameObject.activeInHierarchy);
@@ -136,7 +117,7 @@ public class TrainingTests
 	[Fact]
 	public void RecoveryOfferPaysRefillsAndCloses()
 	{
-		Start();
+		InCage("US");
 		Stroke(5);
 		Assert.Equal(0, SaveData.instance.TrainingStamina);
 		Assert.True(Open("recoveryWindow"));
@@ -180,7 +161,7 @@ public class TrainingTests
 	[Fact]
 	public void CollectionItemsThenTheRewardHamster()
 	{
-		Start();
+		InCage("US");
 		Run("set CatManager.StrokeNum 9");
 		Stroke();
 		Assert.True(Open("collectionWindow"));
@@ -215,7 +196,7 @@ public class TrainingTests
 	[Fact]
 	public void CollectionWindowWaitsForOtherWindows()
 	{
-		Start();
+		InCage("US");
 		// One stroke levels up and reaches 10 strokes: the item waits for the level-up window.
 		Data.trainingExp = 9;
 		Run("set CatManager.StrokeNum 9");
@@ -258,14 +239,12 @@ public class TrainingTests
 	[Fact]
 	public void TotalsAreReadFromTheSavedHamsters()
 	{
-		Play.NewPlayer();
-		Host.Start();
+		Play.Start();
 		SaveData.instance.oRMAccess.AddDataState(ORMAccess.CategoryType.Cat, 1, 0, SaveData.EtcData.StrokeCount, 30);
 		SaveData.instance.oRMAccess.AddDataState(ORMAccess.CategoryType.Cat, 1, 0, SaveData.EtcData.EatCount, 10);
 		BuyDiamondWindow.GetItem(Category.Cat, 2, 1);
 		SaveData.instance.oRMAccess.AddDataState(ORMAccess.CategoryType.Cat, 2, 0, SaveData.EtcData.StrokeCount, 5);
-		// As a new start: the totals not yet read.
-		Run("set CatManager.StrokeNum -1", "scene Cage");
+		Restart();
 		Assert.Equal(35, CatManager.StrokeNum);
 		Assert.Equal(10, CatManager.EatNum);
 		Assert.Equal(1, CatManager.LoveMaxNum);

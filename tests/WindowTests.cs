@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 using Cat = ORMAccess.CategoryType;
 using Use = ORMAccess.UseFlagType;
 
@@ -16,22 +17,9 @@ public class WindowTests
 		return Play.Cage;
 	}
 
-	static void Run(params string[] lines)
-	{
-		foreach (string line in lines) Host.Execute(line);
-	}
-
 	static bool Open(string window) { return Host.Find(window).GetComponent<MessageWindow>().GetWindowActiveInHierarchy(); }
 
-	static string Text(string name) { return Host.Find(name).GetComponent<UILabel>().text; }
-
 	static Tbl_User_Item Row(Cat category, int id) { return SaveData.instance.oRMAccess.GetDataItemOne(category, id, 0); }
-
-	/// <summary>The first visit's help pages and house name, done.</summary>
-	static void Visit()
-	{
-		Run("click HelpWindow", "click HelpWindow", "click HelpWindow", "set inputName.value Hamu", "click NameOkButton");
-	}
 
 	[Fact]
 	public void SelectionPutsInTakesOutAndStopsAtCapacity()
