@@ -23,7 +23,7 @@ INSERT INTO mst_skill VALUES (1, 1, 0, 1, 5, 10, 'ランダムにブロックを
  (2, 3, 0, 1, 10, 10, 'スコアアップ', 'Score up');
 INSERT INTO mst_mix VALUES (1, 50, 30, 20, 0, 0, 1, 2, 3, 0, 0);
 INSERT INTO mst_stage_coin VALUES (1, 10, 20, 30), (2, 15, 30, 45);
-INSERT INTO mst_training VALUES (1, 10, 5, 2, 10), (2, 30, 6, 1, 1), (3, 60, 7, 2, 30), (4, 100, 8, 1, 2), (5, 150, 10, 1, 3);
+INSERT INTO mst_training VALUES (1, 10, 5, 2, 10), (2, 30, 6, 1, 1), (3, 60, 7, 2, 30), (4, 100, 8, 1, 2), (5, 150, 10, 1, 3), (6, 150, 10, 0, 0);
 INSERT INTO mst_collection VALUES
  (1, 0, 10, 'なでる10回', 'Stroke 10 times'), (2, 0, 50, 'なでる50回', 'Stroke 50 times'),
  (3, 0, 100, 'なでる100回', 'Stroke 100 times'), (4, 0, 200, 'なでる200回', 'Stroke 200 times'),

@@ -72,9 +72,9 @@ public class TrainingLevelMeter : MonoBehaviour {
 		
 		// ラベル更新
 		this.nowLevel.text = (protocolLvelNum + 1).ToString();
-		// At the top (exp at the last row, or a span of zero or less between rows) MAX shows. The fill
-		// then divides by that span, so a zero span makes the fill amount NaN or infinite.
-		if(nowLevelExp < nextLevelExp)
+		// A span of zero or less between rows shows MAX. The fill then divides by that span, so a
+		// zero span makes the fill amount NaN or infinite.
+		if(nextLevelExp > 0)
 			this.empirical.text = nowLevelExp.ToString();
 		else
 			this.empirical.text = "MAX";

@@ -152,7 +152,7 @@ public class DataTests
 		Assert.Equal(1, o.GetDataCollection()[2].Data);
 		Assert.Equal(20, save.collectionList.Count);
 		Assert.All(save.collectionList, c => Assert.InRange(c.condition, 0, 1));
-		Assert.Equal(5, save.trainingList.Count);
+		Assert.Equal(6, save.trainingList.Count);
 
 		var m = save.oRMAccessMst;
 		Assert.Equal("Cookie", m.GetMstCat(25).name_en);
@@ -185,7 +185,7 @@ public class DataTests
 		var m = Host<ORMAccessMst>("master");
 		Assert.Equal(new TextAsset("master").bytes, File.ReadAllBytes(DbFile("master")));
 		Assert.Equal(5, PlayerPrefs.GetInt("DBVer", 1));
-		Assert.Equal(5, m.GetMstTrainingAll().Count);
+		Assert.Equal(6, m.GetMstTrainingAll().Count);
 	}
 
 	[Fact]

@@ -77,7 +77,7 @@ public class TrainingTests
 		Data.trainingExp = 149;
 		Stroke();
 		Assert.Equal(150, Data.trainingExp);
-		Assert.Equal("5", Text("nowLevel"));
+		Assert.Equal("6", Text("nowLevel"));
 		Assert.Equal("MAX", Text("empirical"));
 		int stamina = SaveData.instance.TrainingStamina;
 		Stroke();
