@@ -161,12 +161,6 @@ public static partial class Host
 		return sprite;
 	}
 
-	/// <summary>A [SerializeField] inspector value.</summary>
-	static void Private(object owner, string field, object value)
-	{
-		owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(owner, value);
-	}
-
 	/// <summary>The cage's windows and flows (host/CageWindows.cs).</summary>
 	static partial void WireWindows(CageManager cage);
 

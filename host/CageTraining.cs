@@ -20,13 +20,13 @@ public static partial class Host
 		var levelUp = training.trainingLevelUpWindow;
 		levelUp.titleJp = "育成レベル";
 		levelUp.titleEn = "Training Level";
-		TrainingUnder(levelUp, training.levelLabel, training.levelUpTitle, training.itemSprite);
-		TrainingButton(levelUp.transform, "levelUpCloseButton", levelUp.gameObject, "Close");
+		Into(levelUp, training.levelLabel, training.levelUpTitle, training.itemSprite);
+		Button(levelUp.gameObject, "levelUpCloseButton", levelUp.gameObject, "Close", null);
 		if (cage.trainingLevelWindow && cage.trainingLevelWindow.name == "trainingLevelWindow") UnityEngine.Object.Destroy(cage.trainingLevelWindow);
 		cage.trainingLevelWindow = levelUp.gameObject;
 
 		training.trainingLevelMeter.trainingLevelManager = training;
-		TrainingUnder(training.staminaMeterParent, training.trainingLife, training.staminaNumLabel, training.staminaTimeLabel);
+		Into(training.staminaMeterParent, training.trainingLife, training.staminaNumLabel, training.staminaTimeLabel);
 
 		var effect = training.trainingEffectBase;
 		effect.gameObject.SetActive(false);
@@ -43,33 +43,33 @@ public static partial class Host
 		button.buyWindow = recovery;
 		button.transform.SetParent(recovery.transform);
 		button.successCallMethodList = new List<CallMethod> { new CallMethod(training.gameObject, "OpenSuccessWindow", null) };
-		TrainingButton(recovery.transform, "recoveryCloseButton", recovery.gameObject, "Close", training.gameObject, "CloseRecoveryWindow");
+		Button(recovery.gameObject, "recoveryCloseButton", recovery.gameObject, "Close", null, training.gameObject, "CloseRecoveryWindow", null);
 
-		TrainingUnder(training.recoverySuccess, training.recoveryLabel);
-		TrainingButton(training.recoverySuccess.transform, "recoverySuccessCloseButton", training.recoverySuccess.gameObject, "Close");
+		Into(training.recoverySuccess, training.recoveryLabel);
+		Button(training.recoverySuccess.gameObject, "recoverySuccessCloseButton", training.recoverySuccess.gameObject, "Close", null);
 		training.diamondShopWindow.gameObject.SetActive(false);
 
 		// The coin count that fades in and out (private inspector fields).
-		var coinSprite = (UISprite)TrainingField(training, "coinNumSprite");
+		var coinSprite = (UISprite)Private(training, "coinNumSprite");
 		coinSprite.alpha = 0f;
-		TrainingUnder(coinSprite.gameObject, (Component)TrainingField(training, "coinNumFrame"), (Component)TrainingField(training, "coinNumLabel"));
-		((GameObject)TrainingField(training, "rouletteButton")).SetActive(false);
+		Into(coinSprite.gameObject, (Component)Private(training, "coinNumFrame"), (Component)Private(training, "coinNumLabel"));
+		((GameObject)Private(training, "rouletteButton")).SetActive(false);
 	}
 
 	static void WireCollection(CollectionManager collection)
 	{
 		var got = collection.messageWindow;
 		got.gameObject.name = "collectionWindow";
-		TrainingUnder(got, collection.collectionGetLabel, collection.messageSprite);
-		TrainingButton(got.transform, "collectionCloseButton", got.gameObject, "Close", collection.gameObject, "GetItemCheckAll");
+		Into(got, collection.collectionGetLabel, collection.messageSprite);
+		Button(got.gameObject, "collectionCloseButton", got.gameObject, "Close", null, collection.gameObject, "GetItemCheckAll", null);
 
 		var reward = collection.itemGetWindow;
 		reward.gameObject.name = "collectionRewardWindow";
-		TrainingUnder(reward, collection.itemGetSprite);
-		TrainingButton(reward.transform, "collectionRewardCloseButton", reward.gameObject, "Close", collection.gameObject, "GetHamsterCloseButton");
+		Into(reward, collection.itemGetSprite);
+		Button(reward.gameObject, "collectionRewardCloseButton", reward.gameObject, "Close", null, collection.gameObject, "GetHamsterCloseButton", null);
 
 		collection.hamsterButton.name = "collectionHamsterButton";
-		collection.hamsterButton.AddComponent<TouchMessage>().sendObjects.Add(TrainingSend(collection.gameObject, "OpenHamsterGetWindow"));
+		Button(collection.hamsterButton, null, collection.gameObject, "OpenHamsterGetWindow", null);
 		collection.helpButton.name = "collectionHelpButton";
 	}
 
@@ -77,41 +77,13 @@ public static partial class Host
 	{
 		var window = unlock.unlockWindow;
 		window.gameObject.name = "unlockWindow";
-		TrainingUnder(window, unlock.unlockTitleSprite, unlock.unlockItemSprite, unlock.unlockItemName, unlock.unlockPowerText);
+		Into(window, unlock.unlockTitleSprite, unlock.unlockItemSprite, unlock.unlockItemName, unlock.unlockPowerText);
 		unlock.okButton.name = "unlockOkButton";
 		unlock.okButton.transform.SetParent(window.transform);
-		unlock.okButton.AddComponent<TouchMessage>().sendObjects.Add(TrainingSend(window.gameObject, "Close"));
+		Button(unlock.okButton, null, window.gameObject, "Close", null);
 		unlock.strokeButton.name = "unlockStrokeButton";
 		unlock.strokeButton.transform.SetParent(window.transform);
-		unlock.strokeButton.AddComponent<TouchMessage>().sendObjects.Add(TrainingSend(unlock.gameObject, "GoCage"));
+		Button(unlock.strokeButton, null, unlock.gameObject, "GoCage", null);
 		unlock.strokeButton.SetActive(false);
-	}
-
-	/// <summary>Puts the parts under the object they belong to (a window's labels and sprites inside it).</summary>
-	static void TrainingUnder(Component parent, params Component[] parts) { TrainingUnder(parent.gameObject, parts); }
-
-	static void TrainingUnder(GameObject parent, params Component[] parts)
-	{
-		foreach (Component part in parts) part.transform.SetParent(parent.transform);
-	}
-
-	/// <summary>A button with a TouchMessage: pairs of (object, method) sent on a click.</summary>
-	static GameObject TrainingButton(Transform parent, string name, params object[] sends)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent);
-		var touch = go.AddComponent<TouchMessage>();
-		for (int i = 0; i < sends.Length; i += 2) touch.sendObjects.Add(TrainingSend((GameObject)sends[i], (string)sends[i + 1]));
-		return go;
-	}
-
-	static TouchMessage.SendObject TrainingSend(GameObject target, string method)
-	{
-		return new TouchMessage.SendObject { sendObject = target, methodName = method };
-	}
-
-	static object TrainingField(object owner, string name)
-	{
-		return owner.GetType().GetField(name, All).GetValue(owner);
 	}
 }

@@ -27,15 +27,15 @@ public static partial class Host
 		MessageWindow over = Titled(cage.catOverWindow, "HamsterMessageWindow", "ハムスター", "Hamster");
 		Into(over, select.catBuyButtonObject, select.selectButtonObject, select.catOverBackButton);
 		select.selectButtonLabel.transform.SetParent(select.selectButtonObject.transform);
-		Button(select.catOverBackButton, null, over.gameObject, "Close", null, null, null, null);
+		Button(select.catOverBackButton, null, over.gameObject, "Close", null);
 
 		// A hamster's status, with its own name window for the hamster's name.
 		CatStatusWindow status = cage.catStatusWindow;
 		MessageWindow statusWindow = Titled(status.window, "StatusWindow", "ステータス", "Status");
 		Into(statusWindow, status.catSprite, status.nameLabel, status.strokeLabel, status.eatLabel, status.loveGauge);
 		status.loveGauge.spriteName = "love_gauge";
-		Button(statusWindow.gameObject, "RenameButton", status.gameObject, "OpenNameInput", null, null, null, null);
-		Button(statusWindow.gameObject, "StatusCloseButton", statusWindow.gameObject, "Close", null, null, null, null);
+		Button(statusWindow.gameObject, "RenameButton", status.gameObject, "OpenNameInput", null);
+		Button(statusWindow.gameObject, "StatusCloseButton", statusWindow.gameObject, "Close", null);
 		if (status.nameInputWindow == cage.nameInputWindow)
 			status.nameInputWindow = Compose<NameInputWindow>(status.transform, "HamsterNameInput", false);
 		status.nameInputWindow.catNameFlag = true;
@@ -52,7 +52,7 @@ public static partial class Host
 			page.AddComponent<UISprite>().spriteName = "help_" + i;
 			help.pageList.Add(page);
 		}
-		Button(helpWindow.gameObject, null, help.gameObject, "NextPage", null, null, null, null);
+		Button(helpWindow.gameObject, null, help.gameObject, "NextPage", null);
 		NameWindow(cage.nameInputWindow, cage, "NameWindow");
 		Object.Destroy(cage.nameInputMessageWindowPanel.gameObject);
 		cage.nameInputMessageWindowPanel = cage.nameInputWindow.window;
@@ -71,24 +71,24 @@ public static partial class Host
 		GameObject shopButton = cage.furnitureShopButtonCollider != null ? cage.furnitureShopButtonCollider.gameObject : c;
 		if (shopButton == c) cage.furnitureShopButtonCollider = (shopButton = new GameObject("furnitureShopButton")).AddComponent<BoxCollider>();
 		shopButton.transform.SetParent(c.transform);
-		Button(shopButton, null, shop.gameObject, "Open", null, null, null, null);
+		Button(shopButton, null, shop.gameObject, "Open", null);
 		for (var category = BuyDiamondWindow.Category.Bed; category <= BuyDiamondWindow.Category.Slide; category++)
-			Button(cage.shopTabDraggablePanel.gameObject, "Tab" + category, shop.gameObject, "SelectTab", category.ToString(), null, null, null);
+			Button(cage.shopTabDraggablePanel.gameObject, "Tab" + category, shop.gameObject, "SelectTab", category.ToString());
 		for (int i = 1; i <= 5; i++)
-			Button(cage.shopDraggablePanel.gameObject, "UseButton" + i, shop.gameObject, "Use", i.ToString(), null, null, null);
-		Button(shopWindow.gameObject, "ShopCloseButton", shop.gameObject, "Close", null, null, null, null);
+			Button(cage.shopDraggablePanel.gameObject, "UseButton" + i, shop.gameObject, "Use", i.ToString());
+		Button(shopWindow.gameObject, "ShopCloseButton", shop.gameObject, "Close", null);
 
 		// The menu (help again, the name), and the tired windows.
 		MessageWindow menu = Titled(cage.menuWindow, "MenuWindow", "メニュー", "Menu");
-		Button(c, "MenuButton", c, "OpenMenuWindow", null, null, null, null);
+		Button(c, "MenuButton", c, "OpenMenuWindow", null);
 		Button(menu.gameObject, "HelpButton", menu.gameObject, "Close", null, help.gameObject, "OpenHelp", null);
 		Button(menu.gameObject, "UserNameButton", menu.gameObject, "Close", null, cage.nameInputWindow.gameObject, "Open", null);
-		Button(menu.gameObject, "MenuCloseButton", menu.gameObject, "Close", null, null, null, null);
+		Button(menu.gameObject, "MenuCloseButton", menu.gameObject, "Close", null);
 		MessageWindow tired = Titled(cage.userTiredWindow, "TiredWindow", "お知らせ", "Notice");
-		Button(tired.gameObject, "TiredCloseButton", tired.gameObject, "Close", null, null, null, null);
+		Button(tired.gameObject, "TiredCloseButton", tired.gameObject, "Close", null);
 		MessageWindow tiredMax = Titled(cage.userTiredMaxWindow, "TiredMaxWindow", "お知らせ", "Notice");
 		Into(tiredMax, cage.buyLifeLabel);
-		Button(tiredMax.gameObject, "TiredMaxCloseButton", tiredMax.gameObject, "Close", null, null, null, null);
+		Button(tiredMax.gameObject, "TiredMaxCloseButton", tiredMax.gameObject, "Close", null);
 	}
 
 	/// <summary>A window's name and its title in both languages.</summary>
@@ -100,35 +100,12 @@ public static partial class Host
 		return window;
 	}
 
-	/// <summary>Puts parts inside a window, so they show and hide with it.</summary>
-	static void Into(MessageWindow window, params Object[] parts)
-	{
-		foreach (Object part in parts)
-			(part is GameObject go ? go.transform : ((Component)part).transform).SetParent(window.transform);
-	}
-
-	/// <summary>A button (on a new child of parent, or on the object itself when name is null) whose click sends
-	/// one or two messages.</summary>
-	static GameObject Button(GameObject parent, string name, GameObject target, string method, string param, GameObject target2, string method2, string param2)
-	{
-		GameObject go = parent;
-		if (name != null)
-		{
-			go = new GameObject(name);
-			go.transform.SetParent(parent.transform);
-		}
-		var touch = go.AddComponent<TouchMessage>();
-		touch.sendObjects.Add(new TouchMessage.SendObject { sendObject = target, methodName = method, stringParam = param });
-		if (target2 != null) touch.sendObjects.Add(new TouchMessage.SendObject { sendObject = target2, methodName = method2, stringParam = param2 });
-		return go;
-	}
-
 	/// <summary>A name window: the input and title inside it, its OK button, the cage's help pages.</summary>
 	static void NameWindow(NameInputWindow nameWindow, CageManager cage, string windowName)
 	{
 		MessageWindow window = Titled(nameWindow.window, windowName, "名前", "Name");
 		Into(window, nameWindow.inputName, nameWindow.titleText);
-		Button(window.gameObject, "NameOkButton", nameWindow.gameObject, "SaveUserName", null, null, null, null);
+		Button(window.gameObject, "NameOkButton", nameWindow.gameObject, "SaveUserName", null);
 		if (nameWindow.catHelpManager != cage.catHelpManager) Object.Destroy(nameWindow.catHelpManager.gameObject);
 		nameWindow.catHelpManager = cage.catHelpManager;
 	}

@@ -85,4 +85,33 @@ public static partial class Host
 				if (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) yield return f;
 		}
 	}
+
+	/// <summary>A button: a TouchMessage on a new child of parent named name (or on parent itself when name is
+	/// null) whose click sends each message in turn, given as object, method, text.</summary>
+	static GameObject Button(GameObject parent, string name, params object[] sends)
+	{
+		GameObject go = parent;
+		if (name != null)
+		{
+			go = new GameObject(name);
+			go.transform.SetParent(parent.transform);
+		}
+		var touch = go.AddComponent<TouchMessage>();
+		for (int i = 0; i < sends.Length; i += 3)
+			touch.sendObjects.Add(new TouchMessage.SendObject { sendObject = (GameObject)sends[i], methodName = (string)sends[i + 1], stringParam = (string)sends[i + 2] });
+		return go;
+	}
+
+	/// <summary>Puts parts (objects or components) inside the parent, so they show and hide with it.</summary>
+	static void Into(UnityEngine.Object parent, params UnityEngine.Object[] parts)
+	{
+		foreach (UnityEngine.Object part in parts) Of(part).SetParent(Of(parent));
+	}
+
+	static Transform Of(UnityEngine.Object o) { return o is GameObject go ? go.transform : ((Component)o).transform; }
+
+	/// <summary>A [SerializeField] inspector value.</summary>
+	static object Private(object owner, string field) { return owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner); }
+
+	static void Private(object owner, string field, object value) { owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(owner, value); }
 }

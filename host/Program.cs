@@ -186,9 +186,8 @@ public static partial class Host
 			instance = c;
 			type = c.GetType();
 		}
-		const BindingFlags flags = All;
-		FieldInfo f = type.GetField(member, flags);
-		PropertyInfo p = f == null ? type.GetProperty(member, flags) : null;
+		FieldInfo f = type.GetField(member, All);
+		PropertyInfo p = f == null ? type.GetProperty(member, All) : null;
 		Type valueType = f?.FieldType ?? p.PropertyType;
 		object v = valueType.IsEnum ? Enum.Parse(valueType, value) : Convert.ChangeType(value, valueType, CultureInfo.InvariantCulture);
 		if (f != null) f.SetValue(instance, v);
