@@ -18,7 +18,14 @@ public static partial class Host
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			if (!Execute(line)) break;
+			try
+			{
+				if (!Execute(line)) break;
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("error: " + e.Message);
+			}
 		}
 		Stop();
 	}
