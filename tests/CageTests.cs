@@ -267,6 +267,8 @@ public class CageTests
 	{
 		var cage = InCage();
 		var cat = Hamster(cage);
+		// The dust lies at random places; none may take the touches on the floor.
+		foreach (var dust in Host.Find("Dusts").GetComponentsInChildren<DustManager>()) dust.gameObject.SetActive(false);
 		IdleAt(cat, new Vector3(150f, 200f, 0f));
 		cat.motionTimer = 0f;
 		Run("touch 240 300", "release", "touch 240 300", "release");
