@@ -8,10 +8,8 @@ public static partial class Host
 	/// buttons (TouchMessage / CallMethod) that send the game's messages.</summary>
 	static partial void WireTraining(CageManager cage)
 	{
-		var training = Shared.TryGetValue(typeof(TrainingLevelManager), out Component t) ? (TrainingLevelManager)t : cage.catBase.trainingLevelManager;
-		if (training) WireTrainingLevel(cage, training);
-		var collection = Shared.TryGetValue(typeof(CollectionManager), out Component c) ? (CollectionManager)c : cage.catBase.collectionManager;
-		if (collection) WireCollection(collection);
+		WireTrainingLevel(cage, (TrainingLevelManager)Shared[typeof(TrainingLevelManager)]);
+		WireCollection((CollectionManager)Shared[typeof(CollectionManager)]);
 		if (cage.unlockManager) WireUnlock(cage.unlockManager);
 	}
 

@@ -36,11 +36,10 @@ public static partial class Host
 		status.loveGauge.spriteName = "love_gauge";
 		Button(statusWindow.gameObject, "RenameButton", status.gameObject, "OpenNameInput", null);
 		Button(statusWindow.gameObject, "StatusCloseButton", statusWindow.gameObject, "Close", null);
-		if (status.nameInputWindow == cage.nameInputWindow)
-			status.nameInputWindow = Compose<NameInputWindow>(status.transform, "HamsterNameInput", false);
+		status.nameInputWindow = Compose<NameInputWindow>(status.transform, "HamsterNameInput", false);
 		status.nameInputWindow.catNameFlag = true;
 		status.nameInputWindow.gameObject.SetActive(true);
-		NameWindow(status.nameInputWindow, cage, "HamsterNameWindow");
+		NameWindow(status.nameInputWindow, "HamsterNameWindow");
 
 		// First visit: the help pages (a click turns the page) and the user's (house) name.
 		HelpManager help = cage.catHelpManager;
@@ -53,7 +52,7 @@ public static partial class Host
 			help.pageList.Add(page);
 		}
 		Button(helpWindow.gameObject, null, help.gameObject, "NextPage", null);
-		NameWindow(cage.nameInputWindow, cage, "NameWindow");
+		NameWindow(cage.nameInputWindow, "NameWindow");
 		Object.Destroy(cage.nameInputMessageWindowPanel.gameObject);
 		cage.nameInputMessageWindowPanel = cage.nameInputWindow.window;
 
@@ -62,16 +61,12 @@ public static partial class Host
 		cage.finger.gameObject.SetActive(false);
 		cage.tutorialLabel.transform.SetParent(cage.tutorialMessage.transform);
 		cage.tutorialMessage.SetActive(false);
-		cage.trainingLevelWindow.SetActive(false);
 
 		// The furniture shop: its button, a tab per category, a "use" button per owned item, close.
 		ShopWindow shop = cage.furniturShopWindow;
 		MessageWindow shopWindow = Titled(shop.window, "ShopWindow", "お店", "Shop");
 		Into(shopWindow, shop.itemLabel, cage.shopDraggablePanel, cage.shopTabDraggablePanel);
-		GameObject shopButton = cage.furnitureShopButtonCollider != null ? cage.furnitureShopButtonCollider.gameObject : c;
-		if (shopButton == c) cage.furnitureShopButtonCollider = (shopButton = new GameObject("furnitureShopButton")).AddComponent<BoxCollider>();
-		shopButton.transform.SetParent(c.transform);
-		Button(shopButton, null, shop.gameObject, "Open", null);
+		Button(cage.furnitureShopButtonCollider.gameObject, null, shop.gameObject, "Open", null);
 		for (var category = BuyDiamondWindow.Category.Bed; category <= BuyDiamondWindow.Category.Slide; category++)
 			Button(cage.shopTabDraggablePanel.gameObject, "Tab" + category, shop.gameObject, "SelectTab", category.ToString());
 		for (int i = 1; i <= 5; i++)
@@ -100,14 +95,12 @@ public static partial class Host
 		return window;
 	}
 
-	/// <summary>A name window: the input and title inside it, its OK button, the cage's help pages.</summary>
-	static void NameWindow(NameInputWindow nameWindow, CageManager cage, string windowName)
+	/// <summary>A name window: the input and title inside it, its OK button.</summary>
+	static void NameWindow(NameInputWindow nameWindow, string windowName)
 	{
 		MessageWindow window = Titled(nameWindow.window, windowName, "名前", "Name");
 		Into(window, nameWindow.inputName, nameWindow.titleText);
 		Button(window.gameObject, "NameOkButton", nameWindow.gameObject, "SaveUserName", null);
-		if (nameWindow.catHelpManager != cage.catHelpManager) Object.Destroy(nameWindow.catHelpManager.gameObject);
-		nameWindow.catHelpManager = cage.catHelpManager;
 	}
 
 	/// <summary>The icon template: a copy of the hamster template shown as an icon (CatManager.iconFlag) with the

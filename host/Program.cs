@@ -60,7 +60,7 @@ public static partial class Host
 				break;
 			case "create":
 				Component made = Create(w[1]);
-				foreach (string more in w.Skip(2)) made.gameObject.AddComponent(Type.GetType(more + ", Game") ?? Type.GetType(more + ", Stubs"));
+				foreach (string more in w.Skip(2)) made.gameObject.AddComponent(TypeNamed(more));
 				Frame();
 				break;
 			case "set":
@@ -165,9 +165,15 @@ public static partial class Host
 	/// of that type point at it (Shared).</summary>
 	public static Component Create(string typeName)
 	{
-		Type type = Type.GetType(typeName + ", Game") ?? Type.GetType(typeName + ", Stubs");
+		Type type = TypeNamed(typeName);
 		if (type == null) throw new ArgumentException("no type " + typeName);
 		return Shared[type] = Compose(type);
+	}
+
+	/// <summary>A class of the game or of the stand-ins by name, or null.</summary>
+	static Type TypeNamed(string name)
+	{
+		return Type.GetType(name + ", Game") ?? Type.GetType(name + ", Stubs");
 	}
 
 	/// <summary>The text of a send as the receiver's parameter (a number or an enum name) when it takes no string.</summary>
@@ -184,7 +190,7 @@ public static partial class Host
 	{
 		int dot = target.LastIndexOf('.');
 		string owner = target.Substring(0, dot), member = target.Substring(dot + 1);
-		Type type = Type.GetType(owner + ", Game") ?? Type.GetType(owner + ", Stubs");
+		Type type = TypeNamed(owner);
 		if (type != null && type.GetField(member, All)?.IsStatic == false) type = null; // an object named as its type (create)
 		object instance = null;
 		if (type == null)

@@ -62,7 +62,7 @@ public class BuyDiamondWindow : MonoBehaviour
 			SaveData.instance.data.catCapacityCurrent += num;
 			break;
 		default:
-			ORMAccess.CategoryType type = (ORMAccess.CategoryType)Enum.Parse(typeof(ORMAccess.CategoryType), category.ToString());
+			ORMAccess.CategoryType type = GetCategoryType(category);
 			for (int i = 0; i < num; i++)
 			{
 				int identityNo = 0;
@@ -82,6 +82,14 @@ public class BuyDiamondWindow : MonoBehaviour
 		{
 			SaveData.instance.Save();
 		}
+	}
+
+	/// <summary>
+	/// The table category of a hamster or furniture category (the same name).
+	/// </summary>
+	public static ORMAccess.CategoryType GetCategoryType(Category category)
+	{
+		return (ORMAccess.CategoryType)Enum.Parse(typeof(ORMAccess.CategoryType), category.ToString());
 	}
 
 	/// <summary>

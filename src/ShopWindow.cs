@@ -49,7 +49,7 @@ public class ShopWindow : MonoBehaviour
 	void Use(string itemIdText)
 	{
 		int itemId = int.Parse(itemIdText);
-		ORMAccess.CategoryType type = GetCategoryType();
+		ORMAccess.CategoryType type = BuyDiamondWindow.GetCategoryType(baseCategory);
 		Tbl_User_Item item = SaveData.instance.oRMAccess.GetDataItemOne(type, itemId, 0);
 		if (item == null)
 		{
@@ -77,17 +77,12 @@ public class ShopWindow : MonoBehaviour
 		cageManager.gameObject.SendMessage("ClickShopUseButton");
 	}
 
-	ORMAccess.CategoryType GetCategoryType()
-	{
-		return (ORMAccess.CategoryType)Enum.Parse(typeof(ORMAccess.CategoryType), baseCategory.ToString());
-	}
-
 	/// <summary>
 	/// Lists the owned items of the tab, those in the cage marked.
 	/// </summary>
 	void UpdateItemLabel()
 	{
-		List<Tbl_User_Item> items = SaveData.instance.oRMAccess.GetDataItemList(GetCategoryType());
+		List<Tbl_User_Item> items = SaveData.instance.oRMAccess.GetDataItemList(BuyDiamondWindow.GetCategoryType(baseCategory));
 		string text = string.Empty;
 		for (int i = 0; i < items.Count; i++)
 		{

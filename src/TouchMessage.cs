@@ -3,16 +3,16 @@ using UnityEngine;
 
 /// <summary>
 /// A button: a click sends each of sendObjects its method by name, with its string argument if it
-/// has one.
+/// has one (CallMethod.Send).
 /// </summary>
 public class TouchMessage : MonoBehaviour
 {
 	[System.Serializable]
-	public class SendObject
+	public class SendObject : CallMethod
 	{
-		public GameObject sendObject;
-		public string methodName;
-		public string stringParam;
+		public SendObject() : base(null, null, null)
+		{
+		}
 	}
 
 	public List<SendObject> sendObjects = new List<SendObject>();
@@ -21,14 +21,7 @@ public class TouchMessage : MonoBehaviour
 	{
 		for (int i = 0; i < sendObjects.Count; i++)
 		{
-			if (string.IsNullOrEmpty(sendObjects[i].stringParam))
-			{
-				sendObjects[i].sendObject.SendMessage(sendObjects[i].methodName);
-			}
-			else
-			{
-				sendObjects[i].sendObject.SendMessage(sendObjects[i].methodName, sendObjects[i].stringParam);
-			}
+			sendObjects[i].Send();
 		}
 	}
 }
