@@ -44,7 +44,8 @@ public static partial class Host
 		cage.pool = Furniture<FurnitureManager>(cage, "Pool", ORMAccess.CategoryType.Pool, new Vector3(-160f, -60f, 0f), 100, 60);
 		cage.hurdle = Furniture<FurnitureManager>(cage, "Hurdle", ORMAccess.CategoryType.Hurdle, new Vector3(0f, 80f, 0f), 80, 60);
 		cage.toy = Furniture<FurnitureManager>(cage, "Toy", ORMAccess.CategoryType.Toy, new Vector3(-60f, -200f, 0f), 60, 60);
-		cage.slide = Furniture<FurnitureManager>(cage, "Slide", ORMAccess.CategoryType.Slide, new Vector3(-80f, 0f, 0f), 140, 120);
+		// The slide's path runs from 140 right of it to 224 left of it: all of it on the floor.
+		cage.slide = Furniture<FurnitureManager>(cage, "Slide", ORMAccess.CategoryType.Slide, new Vector3(40f, -10f, 0f), 140, 120);
 		cage.wheel = Furniture<WheelManager>(cage, "Wheel", ORMAccess.CategoryType.Wheel, new Vector3(150f, 130f, 0f), 120, 120);
 		cage.decorationManager = new GameObject("Decorations").AddComponent<DecorationManager>();
 		cage.decorationManager.transform.SetParent(go.transform);

@@ -29,18 +29,10 @@ public static partial class Host
 		var effect = training.trainingEffectBase;
 		effect.gameObject.SetActive(false);
 
-		// The recovery offer: a BuyDiamondWindow (with a MessageWindow for its title and text) holding the buy button.
+		// The recovery offer.
 		var recovery = training.recoveryWindow;
-		recovery.gameObject.SetActive(false);
-		var recoveryText = recovery.gameObject.AddComponent<MessageWindow>();
-		Fill(recoveryText, new List<Component> { recoveryText }, 0);
-		recoveryText.titleLabel.text = "Stamina";
-		recoveryText.text = "Refill stamina with diamonds?";
-		var button = training.recoveryButton;
-		if (button.buyWindow && button.buyWindow != recovery) UnityEngine.Object.Destroy(button.buyWindow.gameObject);
-		button.buyWindow = recovery;
-		button.transform.SetParent(recovery.transform);
-		button.successCallMethodList = new List<CallMethod> { new CallMethod(training.gameObject, "OpenSuccessWindow", null) };
+		DiamondOffer(training.recoveryButton, recovery, "recoveryWindow", "スタミナ", "Stamina", "ジュエルでスタミナを回復しますか？", "Refill stamina with jewels?");
+		training.recoveryButton.successCallMethodList = new List<CallMethod> { new CallMethod(training.gameObject, "OpenSuccessWindow", null) };
 		Button(recovery.gameObject, "recoveryCloseButton", recovery.gameObject, "Close", null, training.gameObject, "CloseRecoveryWindow", null);
 
 		Into(training.recoverySuccess, training.recoveryLabel);

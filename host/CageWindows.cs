@@ -23,7 +23,10 @@ public static partial class Host
 		Object.Destroy(select.catIconBase.gameObject);
 		select.catIconBase = IconBase(cage, cage.catDraggablePanel.transform);
 		select.button.name = "CapacityBuyButton";
+		DiamondOffer(select.button, select.button.buyWindow, "CapacityWindow", "ハムスター", "More room",
+			"ジュエルでハムスターを1匹増やせるようにしますか？", "Make room for one more hamster with jewels?");
 		select.button.successCallMethodList.Add(new CallMethod(select.gameObject, "SetDesLabel", null));
+		Button(select.button.buyWindow.gameObject, "CapacityCloseButton", select.button.buyWindow.gameObject, "Close", null);
 		MessageWindow over = Titled(cage.catOverWindow, "HamsterMessageWindow", "ハムスター", "Hamster");
 		Into(over, select.catBuyButtonObject, select.selectButtonObject, select.catOverBackButton);
 		select.selectButtonLabel.transform.SetParent(select.selectButtonObject.transform);
@@ -93,6 +96,20 @@ public static partial class Host
 		window.titleJp = titleJp;
 		window.titleEn = titleEn;
 		return window;
+	}
+
+	/// <summary>An offer to buy with diamonds: the button's window, closed, with a MessageWindow on it for its title
+	/// and its text in the device's language, and the buy button inside it.</summary>
+	static void DiamondOffer(BuyDiamondButton button, BuyDiamondWindow window, string name, string titleJp, string titleEn, string textJp, string textEn)
+	{
+		window.gameObject.SetActive(false);
+		if (window.transform.parent == button.transform) window.transform.SetParent(button.transform.parent);
+		var message = window.gameObject.AddComponent<MessageWindow>();
+		Fill(message, new List<Component> { message }, 0);
+		Titled(message, name, titleJp, titleEn).text = MainManager.Japanese() ? textJp : textEn;
+		if (button.buyWindow != window) Object.Destroy(button.buyWindow.gameObject);
+		button.buyWindow = window;
+		button.transform.SetParent(window.transform);
 	}
 
 	/// <summary>A name window: the input and title inside it, its OK button.</summary>

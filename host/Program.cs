@@ -42,11 +42,15 @@ public static partial class Host
 				for (int i = int.Parse(w[1]); i > 0; i--) Frame();
 				break;
 			case "click":
-				Find(w[1]).SendMessage("OnClick");
+				GameObject clicked = Find(w[1]);
+				if (!clicked.activeInHierarchy) throw new ArgumentException(w[1] + " is hidden");
+				clicked.SendMessage("OnClick");
 				Frame();
 				break;
 			case "send":
-				Find(w[1]).SendMessage(w[2], Arg(Find(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null));
+				GameObject receiver = Find(w[1]);
+				if (receiver.GetComponent<BuyButton>() || receiver.GetComponent<BuyWindow>()) throw new ArgumentException("a purchase starts with click");
+				receiver.SendMessage(w[2], Arg(receiver, w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null));
 				Frame();
 				break;
 			case "hold":
@@ -167,7 +171,9 @@ public static partial class Host
 	{
 		Type type = TypeNamed(typeName);
 		if (type == null) throw new ArgumentException("no type " + typeName);
-		return Shared[type] = Compose(type);
+		Component made = Shared[type] = Compose(type);
+		WireCreated(made);
+		return made;
 	}
 
 	/// <summary>A class of the game or of the stand-ins by name, or null.</summary>

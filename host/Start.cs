@@ -97,7 +97,7 @@ public static partial class Host
 	{
 		string line = prefix + Path(go) + (go.activeInHierarchy ? "" : " (hidden)");
 		foreach (var label in go.GetComponents<UILabel>()) line += " text \"" + label.text.Replace("\n", "\\n") + "\"";
-		foreach (var sprite in go.GetComponents<UISprite>()) line += " sprite " + sprite.spriteName + (sprite.alpha < 1f ? " alpha " + sprite.alpha.ToString("0.##") : "") + (sprite.depth != 0 ? " depth " + sprite.depth : "");
+		foreach (var sprite in go.GetComponents<UISprite>()) line += " sprite " + sprite.spriteName + (sprite.alpha < 1f ? " alpha " + sprite.alpha.ToString("0.##") : "") + (sprite.fillAmount < 1f ? " fill " + sprite.fillAmount.ToString("0.##") : "") + (sprite.depth != 0 ? " depth " + sprite.depth : "");
 		if (go.transform.localPosition.z != 0f) line += " z " + go.transform.localPosition.z;
 		foreach (var root in go.GetComponents<UIRoot>()) line += " manualHeight " + root.manualHeight + (root.automatic ? " automatic" : "");
 		Console.WriteLine(line);

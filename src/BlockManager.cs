@@ -2,9 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The puzzle board's state as the tutorial reads it. There is no puzzle engine here: the board,
-/// the hint and the counters are only held; InitBlocks lays a board out and ComboFinish stands for
-/// the end of a combo.
+/// The puzzle board's state as the tutorial reads it. There is no puzzle engine here: the board
+/// and the counters are only held; InitBlocks lays a board out, JudgeTiming and ComboFinish stand
+/// for a judged move and the end of a combo, and after hintTime seconds with no finished combo a
+/// hint marks two neighbouring blocks (no matching rules).
 /// </summary>
 public class BlockManager : MonoBehaviour
 {
@@ -42,6 +43,7 @@ public class BlockManager : MonoBehaviour
 	public Block hintBlockA;
 	public Block hintBlockB;
 	public UISprite hintMark;
+	float hintTimer;
 
 	public int releaseTotal;
 	public int comboCount;
@@ -81,10 +83,23 @@ public class BlockManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A combo has finished: the registered calls are made.
+	/// A move is judged: the registered calls are made.
+	/// </summary>
+	public void JudgeTiming()
+	{
+		foreach( CallMethod call in judgeTimingCallMethodList ){
+			call.Send();
+		}
+	}
+
+	/// <summary>
+	/// A combo has finished: the hint is taken away and the registered calls are made.
 	/// </summary>
 	public void ComboFinish()
 	{
+		hintTimer = 0;
+		hintBlockA = hintBlockB = null;
+		hintMark.gameObject.SetActive(false);
 		foreach( CallMethod call in comboFinishCallMethodList ){
 			call.Send();
 		}
@@ -92,6 +107,15 @@ public class BlockManager : MonoBehaviour
 
 	void Update()
 	{
+		// The hint: two neighbouring blocks of a row, with the mark between them.
+		hintTimer += Time.deltaTime;
+		if( hintBlockA == null && hintTimer >= hintTime && blockTotalX > 1 ){
+			int y = Random.Range(0, blockTotalY), x = Random.Range(0, blockTotalX - 1);
+			hintBlockA = blocks[y,x];
+			hintBlockB = blocks[y,x + 1];
+			hintMark.transform.localPosition = new Vector3(x * 60 + 30, -y * 60, 0);
+			hintMark.gameObject.SetActive(true);
+		}
 		// Each block is drawn at its blockPosZ.
 		for( int y = 0; y < blockTotalY; y++ ){
 			for( int x = 0; x < blockTotalX; x++ ){

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The buy button of a BuyDiamondWindow: OpenBuyWindow shows the window for itemType, a click pays
+/// The buy button of a BuyDiamondWindow: OpenBuyWindow shows the window with the price of itemType, a click pays
 /// the price in diamonds, grants the item, closes the window and sends successCallMethodList.
 /// With too few diamonds a click buys nothing.
 /// </summary>
@@ -58,6 +58,7 @@ public class BuyDiamondButton : MonoBehaviour
 
 	public void OpenBuyWindow()
 	{
+		buyWindow.priceLabel.text = itemList[(int)itemType].itemPrice.ToString();
 		buyWindow.gameObject.SetActive(true);
 	}
 

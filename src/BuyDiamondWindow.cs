@@ -31,6 +31,11 @@ public class BuyDiamondWindow : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The price in diamonds of the item on offer (BuyDiamondButton.OpenBuyWindow sets it).
+	/// </summary>
+	public UILabel priceLabel;
+
+	/// <summary>
 	/// Closes the window without buying (the close button).
 	/// </summary>
 	void Close()
@@ -56,7 +61,7 @@ public class BuyDiamondWindow : MonoBehaviour
 			SaveData.instance.data.coinNum += num;
 			break;
 		case Category.TrainingStamina:
-			SaveData.instance.data.trainingStaminaTimer = SaveData.instance.trainingList[TrainingLevelManager.ChangeLevelNum() - 1].stamina * SaveData.StaminaTime;
+			// Refilled by the purchase's success call (TrainingLevelManager.OpenSuccessWindow).
 			break;
 		case Category.CatCapacity:
 			SaveData.instance.data.catCapacityCurrent += num;

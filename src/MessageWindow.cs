@@ -45,14 +45,18 @@ public class MessageWindow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Opens the window with the title in the device's language.
+	/// Whenever the window is shown (Open or openFlag), its title, where one is given, in the device's language.
 	/// </summary>
-	public void Open()
+	void OnEnable()
 	{
-		if (titleLabel != null)
+		if (titleLabel != null && (titleJp != null || titleEn != null))
 		{
 			titleLabel.text = MainManager.Japanese() ? titleJp : titleEn;
 		}
+	}
+
+	public void Open()
+	{
 		openFlag = true;
 	}
 

@@ -26,7 +26,7 @@ public class CageTests
 	static void Furnish(BuyDiamondWindow.Category category)
 	{
 		if (category != BuyDiamondWindow.Category.Bowl) BuyDiamondWindow.GetItem(category, 1, 1);
-		Run("click Tab" + category, "click UseButton1");
+		Run("click furnitureShopButton", "click Tab" + category, "click UseButton1", "click ShopCloseButton");
 	}
 
 	/// <summary>The hamster stands at a place with its idle time up: on the next frame it picks what to do.</summary>

@@ -212,12 +212,13 @@ public class ServerTests
 	{
 		Play.Start();
 		Run("create UnityAdsButton");
-		Assert.False(Get<UnityAdsButton>().transform.Find("buttonObject").gameObject.activeSelf);
+		Assert.Throws<ArgumentException>(() => Run("click UnityAdsButton"));
+		Assert.False(Host.Find("loadWindow").activeSelf);
 
 		Scene("Title");
 		Run("create UnityAdsButton");
 		var heart = Host.Find("heartSprite").GetComponent<UISprite>();
-		Assert.True(Host.Find("buttonObject").activeSelf);
+		Assert.True(Host.Find("UnityAdsButton").activeSelf);
 		Run("click UnityAdsButton");
 		Assert.True(Host.Find("loadWindow").activeSelf);
 		Run("frames 1");
@@ -237,7 +238,7 @@ public class ServerTests
 		Assert.Equal(0, Saved(SaveData.DataId.UnityAdsHeartNum));
 		Assert.True(Host.Find("getItemWindow").activeSelf);
 		Assert.Equal("heart", Host.Find("getItemSprite").GetComponent<UISprite>().spriteName);
-		Assert.False(Host.Find("buttonObject").activeSelf);
+		Assert.False(Host.Find("UnityAdsButton").activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -260,9 +261,9 @@ public class ServerTests
 		ChartboostCustom.CloseAction();
 		Assert.Equal(2, SaveData.instance.data.unityAdsHeartNum);
 
-		Run("send UnityAdsButton onAppLovinEventReceived HIDDENREWARDED");
+		Run("send UnityAds onAppLovinEventReceived HIDDENREWARDED");
 		Assert.Equal(2, SaveData.instance.data.unityAdsHeartNum);
-		Run("send UnityAdsButton onAppLovinEventReceived REWARDAPPROVEDINFO");
+		Run("send UnityAds onAppLovinEventReceived REWARDAPPROVEDINFO");
 		Assert.Equal(3, SaveData.instance.data.unityAdsHeartNum);
 		Assert.Empty(Engine.Errors);
 	}
@@ -278,7 +279,7 @@ public class ServerTests
 		Run("hold Cat1 0");
 		Assert.Single(Log, "GooglePlayGames: check stroke achievements (not logged in)");
 
-		Run("click TabBowl", "click UseButton1", "hold Bowl 0");
+		Run("click furnitureShopButton", "click TabBowl", "click UseButton1", "click ShopCloseButton", "hold Bowl 0");
 		for (int i = 0; i < 100 && cat.motionType != CatManager.MotionType.Eat; i++)
 		{
 			cat.ChangeMotion(CatManager.MotionType.None);

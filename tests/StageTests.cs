@@ -29,8 +29,17 @@ public class StageTests
 		Assert.Single(blocks.judgeTimingCallMethodList);
 		Assert.Single(tutorial.stageModeManager.clearCallMethodList);
 
-		// One combo is not enough; the second moves on to the panel step.
-		Run("send BlockManager ComboFinish", "frames 1");
+		// After hintTime the hint marks two neighbouring blocks, raised over the board while the message is up.
+		Run("frames 4");
+		Assert.True(blocks.hintMark.gameObject.activeSelf);
+		Assert.Equal(new[] { 20, 20, 20 }, new[] { blocks.hintBlockA.sprite.depth, blocks.hintBlockB.sprite.depth, blocks.hintMark.depth });
+
+		// A combo takes the hint away and the judge after it lowers the board. One combo is not enough; the second
+		// moves on to the panel step.
+		Run("send BlockManager ComboFinish", "send BlockManager JudgeTiming");
+		Assert.Null(blocks.hintBlockA);
+		Assert.False(blocks.hintMark.gameObject.activeSelf);
+		Assert.All(blocks.blocks.Cast<BlockManager.Block>(), b => Assert.Equal(0, b.sprite.depth));
 		Assert.Equal("Line up 3 marks.", tutorial.messageWindow.text);
 		Run("send BlockManager ComboFinish", "frames 1");
 		Assert.Equal("Break the background panel.", tutorial.messageWindow.text);
@@ -56,7 +65,7 @@ public class StageTests
 
 		// Judge timing hides the message; it comes back only once no combo is running.
 		blocks.comboCount = 1;
-		Run("send Tutorial JudgeTimingStage001", "frames 2");
+		Run("send BlockManager JudgeTiming", "frames 2");
 		Assert.False(tutorial.messageWindow.openFlag);
 		blocks.comboCount = 0;
 		Run("frames 1");

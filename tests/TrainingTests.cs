@@ -121,7 +121,8 @@ public class TrainingTests
 		Stroke(5);
 		Assert.Equal(0, SaveData.instance.TrainingStamina);
 		Assert.True(Open("recoveryWindow"));
-		Assert.Equal(DiamondShop.RecoveryStaminaNum, BuyDiamondButton.itemList[(int)BuyDiamondButton.ItemType.TrainingStamina].itemPrice);
+		Assert.Equal(DiamondShop.RecoveryStaminaNum.ToString(), Text("priceLabel"));
+		Assert.Equal("Stamina", Host.Find("recoveryWindow").GetComponent<MessageWindow>().titleLabel.text);
 
 		// Too few diamonds: nothing is bought.
 		Run("click recoveryButton");
@@ -315,7 +316,7 @@ public class TrainingTests
 		Assert.Equal(4, Data.coinNum);
 		Assert.Equal(6, Data.chancePoint);
 		Assert.Equal(4, Data.catCapacityCurrent);
-		Assert.Equal(5, SaveData.instance.TrainingStamina);
+		Assert.Equal(0, SaveData.instance.TrainingStamina);
 
 		var sprite = new GameObject("sprite").AddComponent<UISprite>();
 		Assert.Equal("hamster_2_1", BuyDiamondWindow.SetSpriteName(sprite, Category.Cat, 2));

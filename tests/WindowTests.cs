@@ -43,8 +43,14 @@ public class WindowTests
 		SaveData.instance.data.catCapacityCurrent = 1;
 		Run("click HamsterCloseButton", "click HamsterButton", "click CatIcon1_0", "click CatIcon2_0");
 		Assert.Equal(BuyDiamondButton.ItemType.CatCapacity2, cage.catSelectWindow.button.itemType);
-		Assert.True(cage.catSelectWindow.button.buyWindow.gameObject.activeSelf);
+		Assert.True(Open("CapacityWindow"));
+		Assert.Equal("10", cage.catSelectWindow.button.buyWindow.priceLabel.text);
 		Assert.Equal((int)Use.Get, Row(Cat.Cat, 2).use_flag);
+		SaveData.instance.data.diamondPoint = 10;
+		Run("click CapacityBuyButton");
+		Assert.False(Open("CapacityWindow"));
+		Assert.Equal((0, 2), (SaveData.instance.data.diamondPoint, SaveData.instance.data.catCapacityCurrent));
+		Assert.Equal("Hamsters 1/2", cage.catSelectWindow.desLabel.text);
 		SaveData.instance.data.catCapacityCurrent = CageManager.catNum = 12;
 		Run("click CatIcon2_0");
 		Assert.True(Open("HamsterMessageWindow"));
@@ -202,6 +208,7 @@ public class WindowTests
 		Run("set Cat1.motionType None", "hold Cat1 0.1");
 		Assert.True(Open("TiredWindow"));
 		Assert.Equal("Hamster was tired.", cage.userTiredWindow.text);
+		Assert.Equal("Notice", cage.userTiredWindow.titleLabel.text);
 		Run("click TiredCloseButton", "frames 60", "set Cat1.motionType None", "hold Cat1 0.1");
 		Assert.False(Open("TiredWindow"));
 
