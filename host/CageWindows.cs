@@ -103,13 +103,13 @@ public static partial class Host
 	static void DiamondOffer(BuyDiamondButton button, BuyDiamondWindow window, string name, string titleJp, string titleEn, string textJp, string textEn)
 	{
 		window.gameObject.SetActive(false);
-		if (window.transform.parent == button.transform) window.transform.SetParent(button.transform.parent);
+		Into(button.transform.parent, window);
 		var message = window.gameObject.AddComponent<MessageWindow>();
 		Fill(message, new List<Component> { message }, 0);
 		Titled(message, name, titleJp, titleEn).text = MainManager.Japanese() ? textJp : textEn;
 		if (button.buyWindow != window) Object.Destroy(button.buyWindow.gameObject);
 		button.buyWindow = window;
-		button.transform.SetParent(window.transform);
+		Into(window, button);
 	}
 
 	/// <summary>A name window: the input and title inside it, its OK button.</summary>

@@ -10,8 +10,8 @@ public static partial class Host
 		{
 			case BuyButton buy:
 				// The buy window beside its button; its title, texts, picture and buy button (the BuyWindow) inside it.
-				buy.buyWindow.window.transform.SetParent(buy.transform);
-				buy.buyWindow.transform.SetParent(buy.buyWindow.window.transform);
+				Into(buy, buy.buyWindow.window);
+				Into(buy.buyWindow.window, buy.buyWindow);
 				break;
 			case UnityAdsButton ads:
 				// The video button, which the code shows and hides, takes the click.
