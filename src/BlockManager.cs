@@ -4,8 +4,8 @@ using System.Collections.Generic;
 /// <summary>
 /// The puzzle board's state as the tutorial reads it. There is no puzzle engine here: the board
 /// and the counters are only held; InitBlocks lays a board out, JudgeTiming and ComboFinish stand
-/// for a judged move and the end of a combo, and after hintTime seconds with no finished combo a
-/// hint marks two neighbouring blocks (no matching rules).
+/// for a judged move and the end of a combo, and after hintTime seconds with no judged move or
+/// finished combo a hint marks two neighbouring blocks (no matching rules).
 /// </summary>
 public class BlockManager : MonoBehaviour
 {
@@ -83,10 +83,11 @@ public class BlockManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A move is judged: the registered calls are made.
+	/// A move is judged: the hint is taken away and the registered calls are made.
 	/// </summary>
 	public void JudgeTiming()
 	{
+		RemoveHint();
 		foreach( CallMethod call in judgeTimingCallMethodList ){
 			call.Send();
 		}
@@ -97,12 +98,17 @@ public class BlockManager : MonoBehaviour
 	/// </summary>
 	public void ComboFinish()
 	{
-		hintTimer = 0;
-		hintBlockA = hintBlockB = null;
-		hintMark.gameObject.SetActive(false);
+		RemoveHint();
 		foreach( CallMethod call in comboFinishCallMethodList ){
 			call.Send();
 		}
+	}
+
+	void RemoveHint()
+	{
+		hintTimer = 0;
+		hintBlockA = hintBlockB = null;
+		hintMark.gameObject.SetActive(false);
 	}
 
 	void Update()

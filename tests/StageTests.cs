@@ -34,12 +34,18 @@ public class StageTests
 		Assert.True(blocks.hintMark.gameObject.activeSelf);
 		Assert.Equal(new[] { 20, 20, 20 }, new[] { blocks.hintBlockA.sprite.depth, blocks.hintBlockB.sprite.depth, blocks.hintMark.depth });
 
-		// A combo takes the hint away and the judge after it lowers the board. One combo is not enough; the second
-		// moves on to the panel step.
-		Run("send BlockManager ComboFinish", "send BlockManager JudgeTiming");
+		// A judged move takes the hint away and lowers the board, and nothing raises it again on the next frame.
+		Run("send BlockManager JudgeTiming", "frames 1");
 		Assert.Null(blocks.hintBlockA);
 		Assert.False(blocks.hintMark.gameObject.activeSelf);
 		Assert.All(blocks.blocks.Cast<BlockManager.Block>(), b => Assert.Equal(0, b.sprite.depth));
+
+		// A finished combo takes a new hint away too, and the judge after it lowers the board. One combo is not
+		// enough; the second moves on to the panel step.
+		Run("frames 4", "send BlockManager ComboFinish");
+		Assert.Null(blocks.hintBlockA);
+		Assert.False(blocks.hintMark.gameObject.activeSelf);
+		Run("send BlockManager JudgeTiming");
 		Assert.Equal("Line up 3 marks.", tutorial.messageWindow.text);
 		Run("send BlockManager ComboFinish", "frames 1");
 		Assert.Equal("Break the background panel.", tutorial.messageWindow.text);
