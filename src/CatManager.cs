@@ -2535,7 +2535,7 @@ public class CatManager : MonoBehaviour
 
     private bool CheckSlide()
     {
-        if (!CheckDoubleTouchCome() || cageManager == null  || CheckStroke() || cageManager.slide.stationaryMove.catchFlag)
+        if (!CheckDoubleTouchCome() || cageManager == null  || CheckSlideCat() || CheckStroke() || cageManager.slide.stationaryMove.catchFlag)
         {
             return false;
         }

@@ -65,7 +65,7 @@ public class CollectionManager : MonoBehaviour {
 
     /// <summary>
     /// 0 means not obtained, 1 means obtained, and -1 means the item's condition is neither Strok
-    /// nor Eat.
+    /// nor Eat, or the item has no entry. Start refills it on each scene load.
     /// </summary>
     static public List<int> CollectionGetList = new List<int>();    // 獲得しているかどうか0 = 未獲得 1 = 獲得
 
@@ -109,10 +109,12 @@ public class CollectionManager : MonoBehaviour {
     private void Start()
     {
         // とりあえず入る数を分けておく
+        CollectionGetList.Clear();
         for (int i = 0, max = SaveData.instance.collectionList.Count; i < max; ++i)
         {
             if (SaveData.instance.collectionList[i] == null)
             {
+                CollectionGetList.Add(-1);
                 continue;
             }
             // Every slot starts at 0 (not obtained) and is then overwritten with current progress

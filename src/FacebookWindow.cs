@@ -180,7 +180,7 @@ public class FacebookWindow : MonoBehaviour
     {
         Debug.Log("AAAAAAAA4_");
         Dictionary<string, object> parameters = new Dictionary<string, object>()
-        {{"client_id", appId}, {"client_secret", appSecret}, {"app_access_token", Facebook.instance.appAccessToken}, {"access_token", Facebook.instance.accessToken}};
+        {{"client_id", appId}, {"access_token", Facebook.instance.accessToken}};
         if (Global.country == "JP")
         {
             parameters.Add("locale", "ja_JP");
@@ -201,12 +201,18 @@ public class FacebookWindow : MonoBehaviour
                 Destroy(friendIconMaterialList[i]);
             }
             friendIconMaterialList.Clear();
+            friendsGraph.Clear();
+            count = 0;
             Login_FriendGraphRequest(string.Empty, null);
             for(int i = 0; i < loginFinishMethod.Count; i++)
             {
                 loginFinishMethod[i]();
             }
             loginFinishMethod.Clear();
+        }
+        else
+        {
+            Login_Failure(error);
         }
     }
     
@@ -224,10 +230,10 @@ public class FacebookWindow : MonoBehaviour
             MainManager.instance.messageWindow.openFlag = false;
         }
         
-        if(count < userGraph.friends.data.Length)
+        if(userGraph.friends != null && count < userGraph.friends.data.Length)
         {
             Dictionary<string, object> parameters = new Dictionary<string, object>()
-            {{"client_id", appId}, {"client_secret", appSecret}, {"app_access_token", Facebook.instance.appAccessToken}, {"access_token", Facebook.instance.accessToken}};
+            {{"client_id", appId}, {"access_token", Facebook.instance.accessToken}};
             if (Global.country == "JP")
             {
                 parameters.Add("locale", "ja_JP");
@@ -237,6 +243,7 @@ public class FacebookWindow : MonoBehaviour
         }
         else
         {
+            MainManager.instance.messageWindow.openFlag = false;
             StartCoroutine(LoadFriendsIcon());
         }
     }
@@ -246,6 +253,8 @@ public class FacebookWindow : MonoBehaviour
         Debug.Log("AAAAAAALoginFailure_" + result);
         FacebookManager.preLoginSucceededEvent -= Login_LoginSuccess;
         FacebookManager.loginFailedEvent -= Login_Failure;
+        FacebookManager.reauthorizationSucceededEvent -= Login_PublishPermissionsSuccess;
+        FacebookManager.reauthorizationFailedEvent -= Login_Failure;
         loginFinishMethod.Clear();
         MainManager.instance.messageWindow.openFlag = false;
         friendWindow.openFlag = false;
@@ -300,7 +309,10 @@ public class FacebookWindow : MonoBehaviour
     {
         if(!FacebookAndroid.isSessionValid())
         {
-            loginFinishMethod.Add(PostFacebook);
+            if(!loginFinishMethod.Contains(PostFacebook))
+            {
+                loginFinishMethod.Add(PostFacebook);
+            }
             Login();
             return;
         }
@@ -343,6 +355,7 @@ public class FacebookWindow : MonoBehaviour
         {
             if(friendIndexList[j].userId == friendsGraph[i].id)
             {
+                friendIndexList[j].icon.material = friendIconMaterialList[i];
                 friendIndexCheck = true;
                 break;
             }
@@ -416,7 +429,7 @@ public class FacebookWindow : MonoBehaviour
         FacebookManager.dialogCompletedWithUrlEvent += AppRequestSuccess;
         var parameter = new Dictionary<string, string>()
         {
-            {"client_id", appId}, {"client_secret", appSecret}, {"app_access_token", Facebook.instance.appAccessToken}, {"access_token", Facebook.instance.appAccessToken},
+            {"client_id", appId}, {"access_token", Facebook.instance.accessToken},
             {"link", appLink},
             {"name", Global.country == "JP" ? appNameJp : appNameEn},
             {"picture", appPictureUrl},

@@ -72,15 +72,14 @@ public class TrainingLevelMeter : MonoBehaviour {
 		
 		// ラベル更新
 		this.nowLevel.text = (protocolLvelNum + 1).ToString();
-		// A span of zero or less between rows shows MAX. The fill then divides by that span, so a
-		// zero span makes the fill amount NaN or infinite.
+		// A span of zero or less between rows shows MAX, with the gauge full.
 		if(nextLevelExp > 0)
 			this.empirical.text = nowLevelExp.ToString();
 		else
 			this.empirical.text = "MAX";
 		
 		// ゲージ更新
-		meterSprite.fillAmount = (float)nowLevelExp / (float)nextLevelExp;
+		meterSprite.fillAmount = nextLevelExp > 0 ? (float)nowLevelExp / (float)nextLevelExp : 1f;
 	}
 	#endregion Public member functions.
 }

@@ -310,7 +310,7 @@ public class UnityAdsButton : MonoBehaviour
 			}
 			
 			//動画を見た判定
-			if (r != UnityEngine.Advertisements.ShowResult.Failed)
+			if (r == UnityEngine.Advertisements.ShowResult.Finished)
 			{
 				GetMediationReward();
 			}

@@ -148,7 +148,7 @@ public class UnityAdsButtonStage : MonoBehaviour
 			}
 			
 			//動画を見た判定
-			if (r != UnityEngine.Advertisements.ShowResult.Failed)
+			if (r == UnityEngine.Advertisements.ShowResult.Finished)
 			{
 				GetMediationReward();
 			}

@@ -190,6 +190,10 @@ public class ServerTests
 			Assert.False(rows[2].buttonText.gameObject.activeSelf);
 			Assert.Empty(rows[2].button.sendObjects);
 			Assert.Equal(1, PlayerPrefs.GetInt("AppRequestFriend_cy", 0));
+			// The dialog goes out with the user's token and without the app secret.
+			string dialog = Log.Last(l => l.StartsWith("Facebook: dialog stream.publish"));
+			Assert.Contains(" access_token=token ", dialog);
+			Assert.DoesNotContain("client_secret", dialog);
 			Assert.Contains(Log, l => l.StartsWith("POST ") && l.EndsWith("/jewels7web/rest/history/insertUserAction"));
 			Assert.Equal(1, SaveData.instance.data.diamondPoint);
 
@@ -199,6 +203,39 @@ public class ServerTests
 			Assert.Equal(2, SaveData.instance.data.diamondPoint);
 			Assert.True(MainManager.instance.messageWindow.openFlag);
 			Assert.Equal("Bonus in the post is up to once a day", MainManager.instance.messageWindow.text);
+		}
+		finally
+		{
+			NoAccount();
+		}
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ALoginAgainRenewsTheFriendRowsAndAGraphWithoutFriendsEndsTheLoading()
+	{
+		Scene("Title");
+		try
+		{
+			Run("set Global.country US", "create FacebookWindow");
+			var facebook = Get<FacebookWindow>();
+			Account();
+			Run("send FacebookWindow OpenFriendWindow", "frames 5");
+			// The plugin reports the permissions again (a session refresh): the same rows, with live icons.
+			Run("send FacebookWindow Login_PublishPermissionsSuccess", "frames 5");
+			Assert.Equal(3, facebook.friendIndexList.Count);
+			Assert.All(facebook.friendIndexList, r => Assert.True(r.icon.material));
+			// A logout and a new login make the rows again.
+			Run("send FacebookWindow Logout", "send FacebookWindow OpenFriendWindow", "frames 5");
+			Assert.Equal(new[] { "ann", "bob", "cy" }, facebook.friendIndexList.Select(r => r.userId));
+
+			// A graph without friends: an empty window, and the loading message closes.
+			Run("send FacebookWindow Logout");
+			Facebook.graph[Me] = "{'id':'me','name':'Me','picture':{'data':{'url':'http://127.0.0.1:1/me.png'}}}";
+			Run("send FacebookWindow OpenFriendWindow", "frames 5");
+			Assert.True(facebook.friendWindow.openFlag);
+			Assert.False(MainManager.instance.messageWindow.openFlag);
+			Assert.Empty(facebook.friendIndexList);
 		}
 		finally
 		{

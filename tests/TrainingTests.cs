@@ -184,8 +184,11 @@ public class TrainingTests
 		Assert.Equal("hamster_25_1", SpriteName("itemGetSprite"));
 		Assert.NotNull(SaveData.instance.oRMAccess.GetDataItemOne(ORMAccess.CategoryType.Cat, 25, 0));
 		var before = Play.Cage;
+		// A collection entry missing before the last: the reload still gives each entry its own slot.
+		SaveData.instance.collectionList[SaveData.instance.collectionList.Count - 2] = null;
 		Run("click collectionRewardCloseButton", "frames 1");
 		Assert.NotSame(before, Play.Cage);
+		Assert.Equal(SaveData.instance.collectionList.Count, CollectionManager.CollectionGetList.Count);
 
 		// The reward owned: no button, help again.
 		Run("send CollectionManager GetItemCheckAll");

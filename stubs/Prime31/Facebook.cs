@@ -22,13 +22,10 @@ namespace Prime31
 		/// <summary>The open session's token (null: none).</summary>
 		public string accessToken;
 
-		public string appAccessToken;
-
 		/// <summary>An app token is the app id and secret joined by "|".</summary>
 		public void getAppAccessToken(string appId, string appSecret, Action<string> completionHandler)
 		{
-			appAccessToken = appId + "|" + appSecret;
-			completionHandler(appAccessToken);
+			completionHandler(appId + "|" + appSecret);
 		}
 
 		/// <summary>Answers the graph path from Facebook.graph, decoded to Dictionary/List/values as the plugin does;
