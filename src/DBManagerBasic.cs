@@ -9,8 +9,7 @@ public class DBManagerBasic : MonoBehaviour
 {
 	private void Awake()
 	{
-		bool flag = !DBManagerBasic.objCreated;
-		if (flag)
+		if (!DBManagerBasic.objCreated)
 		{
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 			// Set only after DontDestroyOnLoad, so later Awake calls see it and take the destroy

@@ -8,8 +8,7 @@ public class DBManagerBasicDeviceId : MonoBehaviour
 {
 	private void Awake()
 	{
-		bool flag = !DBManagerBasicDeviceId.objCreated;
-		if (flag)
+		if (!DBManagerBasicDeviceId.objCreated)
 		{
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 			// Later instances find this flag set and destroy their own GameObject instead of

@@ -8,8 +8,7 @@ public class DBManagerBasicHamster : MonoBehaviour
 {
 	private void Awake()
 	{
-		bool flag = !DBManagerBasicHamster.objCreated;
-		if (flag)
+		if (!DBManagerBasicHamster.objCreated)
 		{
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 			// Later instances find this flag set and destroy their own GameObject instead of

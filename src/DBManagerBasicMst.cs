@@ -8,8 +8,7 @@ public class DBManagerBasicMst : MonoBehaviour
 {
 	private void Awake()
 	{
-		bool flag = !DBManagerBasicMst.objCreated;
-		if (flag)
+		if (!DBManagerBasicMst.objCreated)
 		{
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 			// Later instances find this flag set and destroy their own GameObject instead of

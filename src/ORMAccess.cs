@@ -14,8 +14,7 @@ public class ORMAccess : MonoBehaviour
 	{
 		// The first instance persists across scenes. A duplicate destroys its GameObject, but its
 		// own methods still run against its own dbManager field.
-		bool flag = !ORMAccess.objCreated;
-		if (flag)
+		if (!ORMAccess.objCreated)
 		{
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 			ORMAccess.objCreated = true;
@@ -32,9 +31,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public Tbl_Stage GetStage(int gamemode, int stageid)
 	{
-		bool flag = this.dbManager == null;
 		Tbl_Stage result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new Tbl_Stage();
 		}
@@ -47,8 +45,7 @@ public class ORMAccess : MonoBehaviour
 				stageid
 			});
 			// Only the first row is used if duplicates exist for the same mode and stage.
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list[0];
 			}
@@ -66,9 +63,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public List<Tbl_Stage> GetStageList(int gamemode)
 	{
-		bool flag = this.dbManager == null;
 		List<Tbl_Stage> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Tbl_Stage>();
 		}
@@ -79,8 +75,7 @@ public class ORMAccess : MonoBehaviour
 			{
 				gamemode
 			});
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -98,8 +93,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void UpdateStage(int gamemode, int stage, int stagestatus)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " SELECT * FROM Tbl_Stage where Game_Mode = ? and Stage_Id = ? ";
 			List<Tbl_Stage> list = this.dbManager.Query<Tbl_Stage>(query, new object[]
@@ -107,8 +101,7 @@ public class ORMAccess : MonoBehaviour
 				gamemode,
 				stage
 			});
-			bool flag2 = list.Count > 0;
-			if (flag2)
+			if (list.Count > 0)
 			{
 				// Overwrites Stage_Data on every matching row, so duplicates stay in step.
 				query = " Update Tbl_Stage set Stage_Data = ?  Where   Game_Mode = ? and Stage_Id = ?";
@@ -139,8 +132,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void DeleteStage()
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " delete from Tbl_Stage";
 			this.dbManager.Execute(query, new object[0]);
@@ -152,8 +144,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void DeleteStageType(int gamemode)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " delete from Tbl_Stage where Game_Mode = ?";
 			this.dbManager.Execute(query, new object[]
@@ -169,9 +160,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public List<Tbl_Data_Int> GetDataInt()
 	{
-		bool flag = this.dbManager == null;
 		List<Tbl_Data_Int> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Tbl_Data_Int>();
 		}
@@ -179,8 +169,7 @@ public class ORMAccess : MonoBehaviour
 		{
 			string query = " SELECT * FROM Tbl_Data_Int order by Id asc";
 			List<Tbl_Data_Int> list = this.dbManager.Query<Tbl_Data_Int>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -198,9 +187,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public Tbl_Data_Int GetDataInt(int id)
 	{
-		bool flag = this.dbManager == null;
 		Tbl_Data_Int result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new Tbl_Data_Int();
 		}
@@ -212,8 +200,7 @@ public class ORMAccess : MonoBehaviour
 			{
 				id
 			});
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list[0];
 			}
@@ -231,8 +218,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void UpdateDataInt2(int id, int data)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_Data_Int set Data = ?  Where Id = ?;";
 			this.dbManager.Execute(query, new object[]
@@ -248,8 +234,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void InsertDataInt2(int id, int data)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			// Two positional values: Id, then Data.
 			string query = " INSERT INTO Tbl_Data_Int VALUES(?, ?);";
@@ -266,9 +251,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public List<Tbl_Data_Str> GetDataStr()
 	{
-		bool flag = this.dbManager == null;
 		List<Tbl_Data_Str> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Tbl_Data_Str>();
 		}
@@ -276,8 +260,7 @@ public class ORMAccess : MonoBehaviour
 		{
 			string query = " SELECT * FROM Tbl_Data_Str order by Id asc";
 			List<Tbl_Data_Str> list = this.dbManager.Query<Tbl_Data_Str>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -294,9 +277,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public Tbl_Data_Str GetDataStr(int id)
 	{
-		bool flag = this.dbManager == null;
 		Tbl_Data_Str result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new Tbl_Data_Str();
 		}
@@ -307,8 +289,7 @@ public class ORMAccess : MonoBehaviour
 			{
 				id
 			});
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list[0];
 			}
@@ -325,8 +306,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void UpdateDataStr2(int id, string data)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_Data_Str set Data = ?  Where Id = ?";
 			this.dbManager.Execute(query, new object[]
@@ -342,8 +322,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void InsertDataStr2(int id, string data)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " INSERT INTO Tbl_Data_Str VALUES(?, ?);";
 			this.dbManager.Execute(query, new object[]
@@ -360,9 +339,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public List<Tbl_Score> GetDataScore()
 	{
-		bool flag = this.dbManager == null;
 		List<Tbl_Score> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Tbl_Score>();
 		}
@@ -370,8 +348,7 @@ public class ORMAccess : MonoBehaviour
 		{
 			string query = " SELECT * FROM Tbl_Score order by Score desc ";
 			List<Tbl_Score> list = this.dbManager.Query<Tbl_Score>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -388,8 +365,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void UpdateDataScore(int score)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			// Column order: score, user name, country, local timestamp.
 			string query = " INSERT INTO Tbl_Score VALUES(?, ?, ?, ?);";
@@ -408,9 +384,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public int InsertDataItem(ORMAccess.CategoryType categoryType, int itemNo, int state01, int state02, int identityNo, int state04, int state05, int state06, int state07, int state08, int state09, int state10, ORMAccess.UseFlagType useFlagType)
 	{
-		bool flag = this.dbManager == null;
 		int result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = -1;
 		}
@@ -444,8 +419,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void UpdateDataItem(ORMAccess.CategoryType categoryType, int catNo, int identityNo, ORMAccess.UseFlagType useFlagType)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_User_Item set use_flag = ? where category = ? and item_id = ? and state03 = ?";
 			this.dbManager.Execute(query, new object[]
@@ -460,8 +434,7 @@ public class ORMAccess : MonoBehaviour
 
 	public void UpdateDataItem(ORMAccess.CategoryType categoryType, int catNo, int identityNo, ORMAccess.UseFlagType useFlagType, ORMAccess.State05Type state05Type)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_User_Item set use_flag = ?, state05 = ? where category = ? and item_id = ? and state03 = ?";
 			this.dbManager.Execute(query, new object[]
@@ -477,8 +450,7 @@ public class ORMAccess : MonoBehaviour
 
 	public void UpdateDataItem(ORMAccess.CategoryType categoryType, int catNo, int identityNo, ORMAccess.UseFlagType useFlagType, int x, int y, int f)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_User_Item set use_flag = ?, x = ?, y = ?, f = ? where category = ? and item_id = ? and state03 = ?";
 			this.dbManager.Execute(query, new object[]
@@ -500,9 +472,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public int AddDataState(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, int stateNo, int value)
 	{
-		bool flag = this.dbManager == null;
 		int result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = -1;
 		}
@@ -535,8 +506,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void UpdateDataState(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, int stateNo, int value)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_User_Item set state" + stateNo.ToString("00") + " = ? where category = ? and item_id = ? and state03 = ?";
 			this.dbManager.Execute(query, new object[]
@@ -554,8 +524,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void UpdateDataState(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, int state04, int stateNo, int value)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_User_Item set state" + stateNo.ToString("00") + " = ? where category = ? and item_id = ? and state03 = ? and state04 = ?";
 			this.dbManager.Execute(query, new object[]
@@ -571,8 +540,7 @@ public class ORMAccess : MonoBehaviour
 
 	public void UpdateName(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, string name)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_User_Item set name = ? where category = ? and item_id = ? and state03 = ?";
 			this.dbManager.Execute(query, new object[]
@@ -590,8 +558,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void UpdatePosition(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, Vector2 pos, ORMAccess.State05Type state05Type)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_User_Item set x = ?, y = ?, state05 = ? where category = ? and item_id = ? and state03 = ?";
 			this.dbManager.Execute(query, new object[]
@@ -611,8 +578,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void UpdateRestTime(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, int restTime, ORMAccess.UseFlagType useFlagType)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_User_Item set state05 = ?, use_flag = ? where category = ? and item_id = ? and state03 = ?";
 			this.dbManager.Execute(query, new object[]
@@ -631,8 +597,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void UpdateSkillRestTime(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, int restTime)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_User_Item set state06 = ? where category = ? and item_id = ? and state03 = ?";
 			this.dbManager.Execute(query, new object[]
@@ -650,8 +615,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void UnlockSkill(ORMAccess.CategoryType categoryType, int itemNo, int identityNo)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_User_Item set state07 = 1 where category = ? and item_id = ? and state03 = ?";
 			this.dbManager.Execute(query, new object[]
@@ -668,9 +632,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public List<Tbl_User_Item> GetDataItemList(ORMAccess.CategoryType categoryID)
 	{
-		bool flag = this.dbManager == null;
 		List<Tbl_User_Item> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Tbl_User_Item>();
 		}
@@ -687,9 +650,8 @@ public class ORMAccess : MonoBehaviour
 
 	public List<Tbl_User_Item> GetDataItemList(ORMAccess.CategoryType categoryID, ORMAccess.UseFlagType useFlagType)
 	{
-		bool flag = this.dbManager == null;
 		List<Tbl_User_Item> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Tbl_User_Item>();
 		}
@@ -731,9 +693,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public Tbl_User_Item GetDataItemOne(ORMAccess.CategoryType categoryType, int catNo, int identityNo)
 	{
-		bool flag = this.dbManager == null;
 		Tbl_User_Item result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = null;
 		}
@@ -757,9 +718,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public List<Tbl_User_Item> GetDataItemList(ORMAccess.CategoryType categoryType, int catNo)
 	{
-		bool flag = this.dbManager == null;
 		List<Tbl_User_Item> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = null;
 		}
@@ -780,8 +740,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void DeleteUserItem()
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " delete from Tbl_User_Item";
 			this.dbManager.Execute(query, new object[0]);
@@ -794,9 +753,8 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public List<Tbl_Data_Int> GetDataCollection()
 	{
-		bool flag = this.dbManager == null;
 		List<Tbl_Data_Int> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Tbl_Data_Int>();
 		}
@@ -804,8 +762,7 @@ public class ORMAccess : MonoBehaviour
 		{
 			string query = " SELECT * FROM Tbl_User_Collection order by Id asc";
 			List<Tbl_Data_Int> list = this.dbManager.Query<Tbl_Data_Int>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -822,8 +779,7 @@ public class ORMAccess : MonoBehaviour
 	/// </summary>
 	public void UpdateDataCollection(int id, int data)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update Tbl_User_Collection set Data = ?  Where Id = ?;";
 			this.dbManager.Execute(query, new object[]

@@ -10,8 +10,7 @@ public class ORMAccessDeviceId : MonoBehaviour
 {
 	private void Awake()
 	{
-		bool flag = !ORMAccessDeviceId.objCreated;
-		if (flag)
+		if (!ORMAccessDeviceId.objCreated)
 		{
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 			ORMAccessDeviceId.objCreated = true;
@@ -28,8 +27,7 @@ public class ORMAccessDeviceId : MonoBehaviour
 	/// </summary>
 	public void InsertDeviceId(string deviceId)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = "insert into tbl_device_id (id, device_id) values (1, ?);";
 			this.dbManager.Execute(query, new object[]
@@ -44,8 +42,7 @@ public class ORMAccessDeviceId : MonoBehaviour
 	/// </summary>
 	public void UpdateDeviceId(string deviceId)
 	{
-		bool flag = this.dbManager == null;
-		if (!flag)
+		if (this.dbManager != null)
 		{
 			string query = " Update tbl_device_id set device_id = ? where id = 1;";
 			this.dbManager.Execute(query, new object[]
@@ -61,9 +58,8 @@ public class ORMAccessDeviceId : MonoBehaviour
 	/// </summary>
 	public string GetDeviceId()
 	{
-		bool flag = this.dbManager == null;
 		string result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = string.Empty;
 		}
@@ -71,8 +67,7 @@ public class ORMAccessDeviceId : MonoBehaviour
 		{
 			string query = " SELECT * FROM tbl_device_id where id = 1;";
 			List<tbl_device_id> list = this.dbManager.Query<tbl_device_id>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list[0].device_id;
 			}

@@ -10,8 +10,7 @@ public class ORMAccessHamster : MonoBehaviour
 {
 	private void Awake()
 	{
-		bool flag = !ORMAccessHamster.objCreated;
-		if (flag)
+		if (!ORMAccessHamster.objCreated)
 		{
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 			ORMAccessHamster.objCreated = true;
@@ -28,9 +27,8 @@ public class ORMAccessHamster : MonoBehaviour
 	/// </summary>
 	public tbl_user GetUser()
 	{
-		bool flag = this.dbManager == null;
 		tbl_user result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new tbl_user();
 		}
@@ -38,8 +36,7 @@ public class ORMAccessHamster : MonoBehaviour
 		{
 			string query = " SELECT * FROM tbl_user;";
 			List<tbl_user> list = this.dbManager.Query<tbl_user>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				// Assumes a single user row and ignores any others.
 				result = list[0];
@@ -57,9 +54,8 @@ public class ORMAccessHamster : MonoBehaviour
 	/// </summary>
 	public List<tbl_user_hamster> GetHamsterList()
 	{
-		bool flag = this.dbManager == null;
 		List<tbl_user_hamster> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<tbl_user_hamster>();
 		}
@@ -67,8 +63,7 @@ public class ORMAccessHamster : MonoBehaviour
 		{
 			string query = " SELECT * FROM tbl_user_hamster;";
 			List<tbl_user_hamster> list = this.dbManager.Query<tbl_user_hamster>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -85,9 +80,8 @@ public class ORMAccessHamster : MonoBehaviour
 	/// </summary>
 	public List<tbl_user_item_old> GetItemList()
 	{
-		bool flag = this.dbManager == null;
 		List<tbl_user_item_old> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<tbl_user_item_old>();
 		}
@@ -95,8 +89,7 @@ public class ORMAccessHamster : MonoBehaviour
 		{
 			string query = " SELECT * FROM tbl_user_item;";
 			List<tbl_user_item_old> list = this.dbManager.Query<tbl_user_item_old>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}

@@ -12,8 +12,7 @@ public class ORMAccessMst : MonoBehaviour
 {
 	private void Awake()
 	{
-		bool flag = !ORMAccessMst.objCreated;
-		if (flag)
+		if (!ORMAccessMst.objCreated)
 		{
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 			ORMAccessMst.objCreated = true;
@@ -24,8 +23,7 @@ public class ORMAccessMst : MonoBehaviour
 		}
 		// A missing key counts as version 1, so fresh installs also run the copy. The check runs
 		// even in a duplicate that is about to be destroyed.
-		bool flag2 = PlayerPrefs.GetInt("DBVer", 1) < 5;
-		if (flag2)
+		if (PlayerPrefs.GetInt("DBVer", 1) < 5)
 		{
 			// The version is saved before the copy runs, so a failed copy is not retried on the
 			// next launch.
@@ -53,9 +51,8 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			catid
 		});
-		bool flag = list.Count >= 1;
 		Mst_Cat result;
-		if (flag)
+		if (list.Count >= 1)
 		{
 			result = list[0];
 		}
@@ -68,9 +65,8 @@ public class ORMAccessMst : MonoBehaviour
 
 	public List<Mst_Cat> GetMstCatAll()
 	{
-		bool flag = this.dbManager == null;
 		List<Mst_Cat> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Mst_Cat>();
 		}
@@ -78,8 +74,7 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			string query = " SELECT * FROM mst_cat";
 			List<Mst_Cat> list = this.dbManager.Query<Mst_Cat>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -99,9 +94,8 @@ public class ORMAccessMst : MonoBehaviour
 	{
 		string query = " SELECT * FROM mst_cat WHERE stage_no >= " + 0;
 		List<Mst_Cat> list = this.dbManager.Query<Mst_Cat>(query, new object[0]);
-		bool flag = list.Count >= 1;
 		List<Mst_Cat> result;
-		if (flag)
+		if (list.Count >= 1)
 		{
 			result = list;
 		}
@@ -123,9 +117,8 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			stageNo
 		});
-		bool flag = list.Count >= 1;
 		Mst_Cat result;
-		if (flag)
+		if (list.Count >= 1)
 		{
 			result = list[0];
 		}
@@ -143,9 +136,8 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			stageNo
 		});
-		bool flag = list.Count >= 1;
 		List<Mst_Cat> result;
-		if (flag)
+		if (list.Count >= 1)
 		{
 			result = list;
 		}
@@ -166,9 +158,8 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			level
 		});
-		bool flag = list.Count >= 1;
 		Mst_Level result;
-		if (flag)
+		if (list.Count >= 1)
 		{
 			result = list[0];
 		}
@@ -181,9 +172,8 @@ public class ORMAccessMst : MonoBehaviour
 
 	public List<Mst_Level> GetMstLevelAll()
 	{
-		bool flag = this.dbManager == null;
 		List<Mst_Level> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Mst_Level>();
 		}
@@ -191,8 +181,7 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			string query = " SELECT * FROM mst_level order by id asc";
 			List<Mst_Level> list = this.dbManager.Query<Mst_Level>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -206,9 +195,8 @@ public class ORMAccessMst : MonoBehaviour
 
 	public List<Mst_Skill> GetMstSkillAll()
 	{
-		bool flag = this.dbManager == null;
 		List<Mst_Skill> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Mst_Skill>();
 		}
@@ -216,8 +204,7 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			string query = " SELECT * FROM mst_skill order by id asc";
 			List<Mst_Skill> list = this.dbManager.Query<Mst_Skill>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -239,9 +226,8 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			id
 		});
-		bool flag = list.Count >= 1;
 		Mst_Skill result;
-		if (flag)
+		if (list.Count >= 1)
 		{
 			result = list[0];
 		}
@@ -254,9 +240,8 @@ public class ORMAccessMst : MonoBehaviour
 
 	public List<Mst_Mix> GetMstMixAll()
 	{
-		bool flag = this.dbManager == null;
 		List<Mst_Mix> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Mst_Mix>();
 		}
@@ -264,8 +249,7 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			string query = " SELECT * FROM mst_mix order by id asc";
 			List<Mst_Mix> list = this.dbManager.Query<Mst_Mix>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -287,9 +271,8 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			id
 		});
-		bool flag = list.Count >= 1;
 		Mst_Mix result;
-		if (flag)
+		if (list.Count >= 1)
 		{
 			result = list[0];
 		}
@@ -302,9 +285,8 @@ public class ORMAccessMst : MonoBehaviour
 
 	public List<Mst_Stage_Coin> GetMstStageCoinAll()
 	{
-		bool flag = this.dbManager == null;
 		List<Mst_Stage_Coin> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Mst_Stage_Coin>();
 		}
@@ -312,8 +294,7 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			string query = " SELECT * FROM mst_stage_coin order by id asc";
 			List<Mst_Stage_Coin> list = this.dbManager.Query<Mst_Stage_Coin>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -335,9 +316,8 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			id
 		});
-		bool flag = list.Count >= 1;
 		Mst_Training result;
-		if (flag)
+		if (list.Count >= 1)
 		{
 			result = list[0];
 		}
@@ -350,9 +330,8 @@ public class ORMAccessMst : MonoBehaviour
 
 	public List<Mst_Training> GetMstTrainingAll()
 	{
-		bool flag = this.dbManager == null;
 		List<Mst_Training> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Mst_Training>();
 		}
@@ -360,8 +339,7 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			string query = " SELECT * FROM mst_training order by id asc";
 			List<Mst_Training> list = this.dbManager.Query<Mst_Training>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -383,9 +361,8 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			id
 		});
-		bool flag = list.Count >= 1;
 		Mst_Collection result;
-		if (flag)
+		if (list.Count >= 1)
 		{
 			result = list[0];
 		}
@@ -398,9 +375,8 @@ public class ORMAccessMst : MonoBehaviour
 
 	public List<Mst_Collection> GetMstCollectionAll()
 	{
-		bool flag = this.dbManager == null;
 		List<Mst_Collection> result;
-		if (flag)
+		if (this.dbManager == null)
 		{
 			result = new List<Mst_Collection>();
 		}
@@ -408,8 +384,7 @@ public class ORMAccessMst : MonoBehaviour
 		{
 			string query = " SELECT * FROM mst_collection order by id asc";
 			List<Mst_Collection> list = this.dbManager.Query<Mst_Collection>(query, new object[0]);
-			bool flag2 = list.Count >= 1;
-			if (flag2)
+			if (list.Count >= 1)
 			{
 				result = list;
 			}
@@ -429,8 +404,7 @@ public class ORMAccessMst : MonoBehaviour
 	{
 		try
 		{
-			bool flag = File.Exists(path);
-			if (flag)
+			if (File.Exists(path))
 			{
 				FileStream fileStream = new FileStream(path, FileMode.Create, FileAccess.Write);
 				fileStream.Write(bytes, 0, bytes.Length);
