@@ -9,7 +9,7 @@ using Cat = ORMAccess.CategoryType;
 using Motion = CatManager.MotionType;
 using Use = ORMAccess.UseFlagType;
 
-/// <summary>The start and the cage (issue 3): hamsters shown, stroked, fed, held, playing; the dust.</summary>
+/// <summary>The start and the cage: hamsters shown, stroked, fed, held, playing; the dust.</summary>
 [Collection("engine")]
 public class CageTests
 {

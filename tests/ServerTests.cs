@@ -8,7 +8,7 @@ using Xunit;
 using static Play;
 using Facebook = Prime31.Facebook;
 
-/// <summary>The game server calls, purchases, Facebook and rewarded videos (issue 6), run through the host's commands.</summary>
+/// <summary>The game server calls, purchases, Facebook and rewarded videos, run through the host's commands.</summary>
 [Collection("engine")]
 public class ServerTests
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>The stage-side handlers and the small handlers (issue 7), each run through the host's commands.</summary>
+/// <summary>The stage-side handlers and the small handlers, each run through the host's commands.</summary>
 [Collection("engine")]
 public class StageTests
 {

@@ -7,7 +7,7 @@ using static Play;
 using Category = BuyDiamondWindow.Category;
 
 /// <summary>Training level, coins, stamina recovery, collection, achievements, unlock windows and granting items
-/// (issue 5), driven through the host's commands.</summary>
+///, driven through the host's commands.</summary>
 [Collection("engine")]
 public class TrainingTests
 {

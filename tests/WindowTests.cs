@@ -5,7 +5,7 @@ using static Play;
 using Cat = ORMAccess.CategoryType;
 using Use = ORMAccess.UseFlagType;
 
-/// <summary>The cage's windows and flows (issue 4), driven through the host's commands.</summary>
+/// <summary>The cage's windows and flows, driven through the host's commands.</summary>
 [Collection("engine")]
 public class WindowTests
 {
