@@ -527,7 +527,7 @@ public class CageManager : MonoBehaviour
 					VisitManager.userOuchiInfo.cats != null && 
 					catIndex < VisitManager.userOuchiInfo.cats.Length && 
 					VisitManager.userOuchiInfo.cats [catIndex].id > 0 && 
-					VisitManager.userOuchiInfo.cats [catIndex].id <= DustLen) {
+					VisitManager.userOuchiInfo.cats [catIndex].id <= CatManager.CatMax) {
 					//猫番号。(リストから取得。)
 					cat.catNo = VisitManager.userOuchiInfo.cats [catIndex].id;
 					//識別番号。
@@ -556,7 +556,7 @@ public class CageManager : MonoBehaviour
 				//存在する。
 				if (catIndex < catBaseList.Count &&
 					catBaseList[catIndex].item_id > 0 && 
-					catBaseList[catIndex].item_id <= DustLen) {
+					catBaseList[catIndex].item_id <= CatManager.CatMax) {
 					//猫番号。(リストから取得。)
 					cat.catNo = catBaseList[catIndex].item_id;
 					//識別番号。
@@ -698,7 +698,7 @@ public class CageManager : MonoBehaviour
 	void SetCatOverWindow(bool buttonActive)
 	{
 		pos = catOverWindow.textMesh.transform.localPosition;
-		pos.y = buttonActive == true ? 30 : 0;
+		pos.y = buttonActive ? 30 : 0;
 		catOverWindow.textMesh.transform.localPosition = pos;
 		
 		if (!buttonActive) {
@@ -852,7 +852,7 @@ public class CageManager : MonoBehaviour
 	void OpenCatMaxUp()
 	{
 		if (CreateCatMax > SaveData.instance.data.catCapacityCurrent) {
-			catSelectWindow.button.itemType = (BuyDiamondButton.ItemType)(19 + SaveData.instance.data.catCapacityCurrent - 1); 
+			catSelectWindow.button.itemType = (BuyDiamondButton.ItemType)((int)BuyDiamondButton.ItemType.CatCapacity2 + SaveData.instance.data.catCapacityCurrent - 1); 
 			catSelectWindow.button.OpenBuyWindow (); //ネコが足りなくなったら拡張可能なデータまで移行。
 		} else {
 			OpenCatOverWindow(!MainManager.instance.GetLanguageIsJapanese(false) ? "Hamster is full!" : "ハムスターがいっぱいです。\nこれ以上拡張出来ません。"); //増やせない場合はそのまま。
@@ -1661,7 +1661,7 @@ public class CageManager : MonoBehaviour
 				tmpCatList[i].catSprite.depth = pool.itemSprite.depth - 1;
 			}
 		}
-		int exclaSprite = catObjectList.Count * 2;
+		int topDepth = catObjectList.Count * 2;
 		for (int i = 0, max = tmpCatList.Count; i < max; i++)
 		{
 			if (tmpCatList[i] == null)
@@ -1670,11 +1670,11 @@ public class CageManager : MonoBehaviour
 			}
 			if (tmpCatList[i].catchFlag)
 			{
-				tmpCatList[i].catSprite.depth = exclaSprite + 1;
+				tmpCatList[i].catSprite.depth = topDepth + 1;
 			}
 			
-			tmpCatList[i].heartSprite.depth = exclaSprite;
-			tmpCatList[i].exclamationSprite.depth = exclaSprite;
+			tmpCatList[i].heartSprite.depth = topDepth;
+			tmpCatList[i].exclamationSprite.depth = topDepth;
 		}
 		
 		catObjectList.Clear();
@@ -1837,10 +1837,10 @@ public class CageManager : MonoBehaviour
 			
 			if(SaveData.instance.data.dustNum > 0)
 			{
-				dustPosX1 = UnityEngine.Random.Range(-240, DustMaxX);
-				dustPosY1 = UnityEngine.Random.Range(-200, DustMaxY);
-				dustPosX2 = UnityEngine.Random.Range(-240, DustMaxX);
-				dustPosY2 = UnityEngine.Random.Range(-200, DustMaxY);
+				dustPosX1 = UnityEngine.Random.Range(-DustMaxX, DustMaxX);
+				dustPosY1 = UnityEngine.Random.Range(-DustMaxY, DustMaxY);
+				dustPosX2 = UnityEngine.Random.Range(-DustMaxX, DustMaxX);
+				dustPosY2 = UnityEngine.Random.Range(-DustMaxY, DustMaxY);
 				DustManager fromDust1 = null;
 				DustManager fromDust2 = null;
 				for (int i = 0, max = SaveData.instance.data.dustNum; i < max; i++)
@@ -1862,8 +1862,8 @@ public class CageManager : MonoBehaviour
 						{
 							//前の汚れがあればその位置を利用する。
 							pos = fromDust1.transform.localPosition;
-							pos.x += UnityEngine.Random.Range(-32, DustLen);
-							pos.y += UnityEngine.Random.Range(-32, DustLen);
+							pos.x += UnityEngine.Random.Range(-DustLen, DustLen);
+							pos.y += UnityEngine.Random.Range(-DustLen, DustLen);
 							pos.z = this.dustManagerBase.transform.localPosition.z;
 						}
 						else
@@ -1880,8 +1880,8 @@ public class CageManager : MonoBehaviour
 						{
 							//前の汚れがあればその位置を利用する。
 							pos = fromDust2.transform.localPosition;
-							pos.x += UnityEngine.Random.Range(-32, DustLen);
-							pos.y += UnityEngine.Random.Range(-32, DustLen);
+							pos.x += UnityEngine.Random.Range(-DustLen, DustLen);
+							pos.y += UnityEngine.Random.Range(-DustLen, DustLen);
 							pos.z = this.dustManagerBase.transform.localPosition.z;
 						}
 						else
@@ -1895,23 +1895,23 @@ public class CageManager : MonoBehaviour
 					
 					
 					//汚れがはみ出る場合は調整する。
-					float bombX = dust.boxCollider.size.x / 2f;
-					float bombY = dust.boxCollider.size.y / 2f;
-					if (pos.x <= -240 + bombX)
+					float halfWidth = dust.boxCollider.size.x / 2f;
+					float halfHeight = dust.boxCollider.size.y / 2f;
+					if (pos.x <= -DustMaxX + halfWidth)
 					{
-						pos.x = -240 + bombX;
+						pos.x = -DustMaxX + halfWidth;
 					}
-					if (pos.x >= 240 - bombX)
+					if (pos.x >= DustMaxX - halfWidth)
 					{
-						pos.x = 240 - bombX;
+						pos.x = DustMaxX - halfWidth;
 					}
-					if (pos.y <= -200 + bombY)
+					if (pos.y <= -DustMaxY + halfHeight)
 					{
-						pos.y = -200 + bombY;
+						pos.y = -DustMaxY + halfHeight;
 					}
-					if (pos.y >= 200 - bombY)
+					if (pos.y >= DustMaxY - halfHeight)
 					{
-						pos.y = 200 - bombY;
+						pos.y = DustMaxY - halfHeight;
 					}
 					dust.transform.localPosition = pos;
 					
