@@ -421,7 +421,7 @@ public class CatManager : MonoBehaviour
     /// 満腹歩きの猫ちゃんの指定したの場所に向かう時の速度
 	/// この場所にいったら周りをランダムに歩く
     /// </summary>
-    private const float FatWaklSpeed = 50f;
+    private const float FatWalkSpeed = 50f;
     /// <summary>
     /// 何回左右を反転するか.
     /// </summary>
@@ -1010,7 +1010,7 @@ public class CatManager : MonoBehaviour
 
     public void SetCat(Tbl_User_Item item, bool change)
     {
-        catNo = (int)item.item_id;
+        catNo = item.item_id;
         identityNo = item.state03;
         // state04 holds the scale in percent, so 150 gives 1.5; zero or less falls back to 1.
         if (item.state04 > 0) { scale = item.state04 / 100f; }
@@ -1283,7 +1283,6 @@ public class CatManager : MonoBehaviour
         touchPos.x -= ToyDisplacePosX * GetGap(CatScale.transform.localScale.x, 0.5f) * multiple;
         touchPos.y += ToyDisplacePosY * GetGap(CatScale.transform.localScale.y, 0.5f);
 
-        var distance = Vector3.Distance(touchPos, gameObject.transform.localPosition);
         this.pos = touchPos - gameObject.transform.localPosition;
 
         motionType = MotionType.ChaseToy;
@@ -1314,7 +1313,7 @@ public class CatManager : MonoBehaviour
             // Only the direction of this offset is kept; the speed toward the bed is always 50
             // units per second.
             velocity = this.pos / catMotion[(int)motionType].motionTime;
-            velocity = velocity.normalized * FatWaklSpeed;
+            velocity = velocity.normalized * FatWalkSpeed;
 
             SetDirection(velocity.x);
         }
@@ -1448,12 +1447,12 @@ public class CatManager : MonoBehaviour
         // always leaves Eat in this same frame, so the reward fires once per meal.
         if (trainingLevelManager && motionTimer >= motionTime)
         {
-            Vector3 basicModul = new Vector3(bedOutDisplacePosY, 60, 0) * catScale.transform.localScale.x;
+            Vector3 levelPointOffset = new Vector3(bedOutDisplacePosY, 60, 0) * catScale.transform.localScale.x;
 
-            Vector3 toyModul = new Vector3(ToyDisplacePosX, 60, 0) * catScale.transform.localScale.x;
-            trainingLevelManager.GiveCoin(transform.localPosition + toyModul, catScale.transform.localScale);
+            Vector3 coinOffset = new Vector3(ToyDisplacePosX, 60, 0) * catScale.transform.localScale.x;
+            trainingLevelManager.GiveCoin(transform.localPosition + coinOffset, catScale.transform.localScale);
 
-            trainingLevelManager.AddLevelPoint(1, true, transform.localPosition + basicModul, catScale.transform.localScale);
+            trainingLevelManager.AddLevelPoint(1, true, transform.localPosition + levelPointOffset, catScale.transform.localScale);
         }
 
         UpdateMotionTime();
@@ -1727,7 +1726,7 @@ public class CatManager : MonoBehaviour
         }
 
         // Only the first 12 entries of catList are scanned, so the list must hold at least 12.
-        for (var i = 0; i < 12; i++)
+        for (var i = 0; i < CageManager.CreateCatMax; i++)
         {
             if (cageManager.catList[i].gameObject.activeSelf && cageManager.catList[i].catchFlag)
             {
@@ -1814,12 +1813,12 @@ public class CatManager : MonoBehaviour
                 //育成レベルの加算と表示
                 if (trainingLevelManager)
                 {
-                    Vector3 basicModul = new Vector3(bedOutDisplacePosY, 60, 0) * catScale.transform.localScale.x;
+                    Vector3 levelPointOffset = new Vector3(bedOutDisplacePosY, 60, 0) * catScale.transform.localScale.x;
 
-                    Vector3 toyModul = new Vector3(ToyDisplacePosX, 60, 0) * catScale.transform.localScale.x;
-                    trainingLevelManager.GiveCoin(transform.localPosition + toyModul, catScale.transform.localScale);
+                    Vector3 coinOffset = new Vector3(ToyDisplacePosX, 60, 0) * catScale.transform.localScale.x;
+                    trainingLevelManager.GiveCoin(transform.localPosition + coinOffset, catScale.transform.localScale);
 
-                    trainingLevelManager.AddLevelPoint(1, true, transform.localPosition + basicModul, catScale.transform.localScale);
+                    trainingLevelManager.AddLevelPoint(1, true, transform.localPosition + levelPointOffset, catScale.transform.localScale);
                     Debug.Log("育成レベル:" + TrainingLevelManager.ChangeLevelNum());
                 }
                 //図鑑-通算なで数の加算
@@ -2063,7 +2062,7 @@ public class CatManager : MonoBehaviour
             return false;
         }
 
-        for (var i = 0; i < 12; i++)
+        for (var i = 0; i < CageManager.CreateCatMax; i++)
         {
             if (cageManager.catList[i].gameObject.activeSelf && cageManager.catList[i].toyFlag)
             {
@@ -2103,7 +2102,7 @@ public class CatManager : MonoBehaviour
             return null;
         }
 
-        for (var i = 0; i < 12; i++)
+        for (var i = 0; i < CageManager.CreateCatMax; i++)
         {
             if (cageManager.catList[i].gameObject.activeSelf && cageManager.catList[i].toySeeFlag)
             {
@@ -2156,7 +2155,7 @@ public class CatManager : MonoBehaviour
 
         int num = 0;
 
-        for (var i = 0; i < 12; i++)
+        for (var i = 0; i < CageManager.CreateCatMax; i++)
         {
             if (cageManager.catList[i].gameObject.activeSelf && cageManager.catList[i].drinkWaterFlag)
             {
@@ -2218,7 +2217,7 @@ public class CatManager : MonoBehaviour
             return false;
         }
 
-        for (var i = 0; i < 12; i++)
+        for (var i = 0; i < CageManager.CreateCatMax; i++)
         {
             if (cageManager.catList[i].gameObject.activeSelf && cageManager.catList[i].hurdleFlag)
             {
@@ -2288,7 +2287,7 @@ public class CatManager : MonoBehaviour
             return false;
         }
 
-        for (var i = 0; i < 12; i++)
+        for (var i = 0; i < CageManager.CreateCatMax; i++)
         {
             if (cageManager.catList[i].gameObject.activeSelf && cageManager.catList[i].wheelFlag)
             {
@@ -2580,7 +2579,7 @@ public class CatManager : MonoBehaviour
             return false;
         }
 
-        for (var i = 0; i < 12; i++)
+        for (var i = 0; i < CageManager.CreateCatMax; i++)
         {
             if (cageManager.catList[i].gameObject.activeSelf && cageManager.catList[i].slideFlag)
             {
@@ -2638,10 +2637,10 @@ public class CatManager : MonoBehaviour
 
                 // Indices 22 and 23 are the Walk and Run entries. With two frames each, the index
                 // alternates 1, 0, 1, … on their changeTime.
-                spriteIndex = catMotion[22].spriteNameList.Count - 1 - (slideMotionindex % 2);
-                catSprite.spriteName = ImageName + catNo + catMotion[22].spriteNameList[spriteIndex];
+                spriteIndex = catMotion[(int)MotionType.Walk].spriteNameList.Count - 1 - (slideMotionindex % 2);
+                catSprite.spriteName = ImageName + catNo + catMotion[(int)MotionType.Walk].spriteNameList[spriteIndex];
 
-                if (slideMotionTimer >= catMotion[22].changeTime)
+                if (slideMotionTimer >= catMotion[(int)MotionType.Walk].changeTime)
                 {
                     slideMotionindex++;
                     slideMotionTimer = 0f;
@@ -2655,10 +2654,10 @@ public class CatManager : MonoBehaviour
 
                 transform.localEulerAngles = new Vector3(0, 0, -45);
 
-                spriteIndex = catMotion[23].spriteNameList.Count - 1 - (slideMotionindex % 2);
-                catSprite.spriteName = ImageName + catNo + catMotion[23].spriteNameList[spriteIndex];
+                spriteIndex = catMotion[(int)MotionType.Run].spriteNameList.Count - 1 - (slideMotionindex % 2);
+                catSprite.spriteName = ImageName + catNo + catMotion[(int)MotionType.Run].spriteNameList[spriteIndex];
 
-                if (slideMotionTimer >= catMotion[23].changeTime)
+                if (slideMotionTimer >= catMotion[(int)MotionType.Run].changeTime)
                 {
                     slideMotionindex++;
                     slideMotionTimer = 0f;
