@@ -376,11 +376,11 @@ public class FacebookWindow : MonoBehaviour
         friendIndex.transform.localPosition = friendIndexOriginal.transform.localPosition;
         friendIndex.userName.text = friendsGraph[i].name;
         friendIndex.userId = friendsGraph[i].id;
-        TouchMessage.SendObject object_ = new TouchMessage.SendObject();
-        object_.sendObject = gameObject;
-        object_.methodName = "AppRequest";
-        object_.stringParam = friendsGraph[i].id;
-        friendIndex.button.sendObjects.Add(object_);
+        TouchMessage.SendObject appRequest = new TouchMessage.SendObject();
+        appRequest.sendObject = gameObject;
+        appRequest.methodName = "AppRequest";
+        appRequest.stringParam = friendsGraph[i].id;
+        friendIndex.button.sendObjects.Add(appRequest);
         if(friendIndexOriginal.gameObject.activeSelf)
         {
             friendIndexOriginal.gameObject.SetActive(false);

@@ -85,7 +85,7 @@ public class TrainingLevelManager : MonoBehaviour
 	/// <summary>
 	/// Whether the stamina recovery window has been closed.
 	/// </summary>
-	static bool openStaminaRecovery;
+	static bool staminaRecoveryClosed;
 
 	/// <summary>
 	/// Stamina at start up.
@@ -180,7 +180,7 @@ public class TrainingLevelManager : MonoBehaviour
 		
 		// The level before the gain; a later increase in level triggers the reward. It is also the
 		// 1-based level whose table row holds that reward, read at index level - 1.
-		var protocolLvelNum = ChangeLevelNum();
+		var oldLevelNum = ChangeLevelNum();
 		
 		// 経験値加算
 		SaveData.instance.data.trainingExp += num;
@@ -203,7 +203,7 @@ public class TrainingLevelManager : MonoBehaviour
 			AddTrainingLife(-SaveData.StaminaTime);
 		
 		// レベルアップしていたら
-		if (protocolLvelNum < newLevelNum)
+		if (oldLevelNum < newLevelNum)
 		{
 			// レベルアップウィンドウ表示
 			this.OpenTrainingLevelUpWindow();
@@ -212,15 +212,15 @@ public class TrainingLevelManager : MonoBehaviour
 			this.SetTrainingLife();
 			
 			// アイテム配布
-			switch((ORMAccessMst.ItemType)SaveData.instance.trainingList[protocolLvelNum - 1].item_type)
+			switch((ORMAccessMst.ItemType)SaveData.instance.trainingList[oldLevelNum - 1].item_type)
 			{
 			case ORMAccessMst.ItemType.Diamond:
 				this.itemSprite.spriteName = "diamond";
-				SaveData.instance.data.diamondPoint += SaveData.instance.trainingList[protocolLvelNum - 1].item_num;
+				SaveData.instance.data.diamondPoint += SaveData.instance.trainingList[oldLevelNum - 1].item_num;
 				break;
 			case ORMAccessMst.ItemType.Coin:
 				this.itemSprite.spriteName = "coin";
-				SaveData.instance.data.coinNum += SaveData.instance.trainingList[protocolLvelNum - 1].item_num;
+				SaveData.instance.data.coinNum += SaveData.instance.trainingList[oldLevelNum - 1].item_num;
 				break;
 			}
 			
@@ -302,11 +302,11 @@ public class TrainingLevelManager : MonoBehaviour
 	{	
 		// The current level's stamina cap. The full timer is cap * StaminaTime seconds, and time
 		// is how many seconds are left until it is full.
-		int needTraningStamina = SaveData.instance.trainingList[ChangeLevelNum() - 1].stamina;
-		float time = needTraningStamina * SaveData.StaminaTime - SaveData.instance.data.trainingStaminaTimer;
+		int maxStamina = SaveData.instance.trainingList[ChangeLevelNum() - 1].stamina;
+		float time = maxStamina * SaveData.StaminaTime - SaveData.instance.data.trainingStaminaTimer;
 		
 		// 活力ゲージの増える時間の表示
-		if (SaveData.instance.TrainingStamina < needTraningStamina)
+		if (SaveData.instance.TrainingStamina < maxStamina)
 		{
 			staminaTimeLabel.gameObject.SetActive(true);
 			// Shows only the wait for the next unit as mm:ss. Example: StaminaTime 300, 420
@@ -319,12 +319,12 @@ public class TrainingLevelManager : MonoBehaviour
 		}
 		
 		// 活力ゲージメーター
-		trainingLife.fillAmount = (SaveData.instance.data.trainingStaminaTimer / ((float)needTraningStamina * (float)SaveData.StaminaTime));
+		trainingLife.fillAmount = (SaveData.instance.data.trainingStaminaTimer / (maxStamina * SaveData.StaminaTime));
 		staminaNumLabel.text = SaveData.instance.TrainingStamina.ToString();
 		
 		// 復活ウィンドウを開く
 		if (DiamondShop.RecoveryStaminaFlag && 
-			!openStaminaRecovery && 
+			!staminaRecoveryClosed && 
 			SaveData.instance.TrainingStamina <= 0 && 
 			this.recoveryWindow != null && 
 			saveStartStamina > 0 && 
@@ -350,14 +350,14 @@ public class TrainingLevelManager : MonoBehaviour
 	/// <param name="num">Number.</param>
 	void AddTrainingLife(float num)
 	{
-		int needTraningStamina = SaveData.instance.trainingList[ChangeLevelNum() - 1].stamina;
+		int maxStamina = SaveData.instance.trainingList[ChangeLevelNum() - 1].stamina;
 		SaveData.instance.data.trainingStaminaTimer += num;
 		
 		// Keeps the timer between 0 and this level's full timer, so large values such as 9999 or
 		// 99999 mean a full refill.
-		if (SaveData.instance.data.trainingStaminaTimer >= needTraningStamina * SaveData.StaminaTime)
+		if (SaveData.instance.data.trainingStaminaTimer >= maxStamina * SaveData.StaminaTime)
 		{
-			SaveData.instance.data.trainingStaminaTimer = needTraningStamina * SaveData.StaminaTime;
+			SaveData.instance.data.trainingStaminaTimer = maxStamina * SaveData.StaminaTime;
 		}
 		else if (SaveData.instance.data.trainingStaminaTimer <= 0)
 		{
@@ -390,7 +390,7 @@ public class TrainingLevelManager : MonoBehaviour
 	/// </summary>
 	void CloseRecoveryWindow()
 	{
-		openStaminaRecovery = true;
+		staminaRecoveryClosed = true;
 	}
 
 	/// <summary>

@@ -47,31 +47,31 @@ public class TrainingLevelMeter : MonoBehaviour {
 
 	#region Public member functions.
 	/// <summary>
-	/// Updates the element slider.
+	/// Updates the level, the exp label and the gauge.
 	/// </summary>
 	public void UpdateLevel()
 	{
 		// A 0-based table index. Row i holds the exp needed to leave level i + 1, so progress is
 		// measured from row i - 1 to row i.
-		var protocolLvelNum = TrainingLevelManager.ChangeLevelNum() - 1;
+		var levelIndex = TrainingLevelManager.ChangeLevelNum() - 1;
 		
 		int nextLevelExp;
 		int nowLevelExp;
 		
-		if(protocolLvelNum > 0)
+		if(levelIndex > 0)
 		{
-			nowLevelExp = SaveData.instance.data.trainingExp - SaveData.instance.trainingList[protocolLvelNum - 1].exp;
-			nextLevelExp = SaveData.instance.trainingList[protocolLvelNum].exp - SaveData.instance.trainingList[protocolLvelNum - 1].exp;
+			nowLevelExp = SaveData.instance.data.trainingExp - SaveData.instance.trainingList[levelIndex - 1].exp;
+			nextLevelExp = SaveData.instance.trainingList[levelIndex].exp - SaveData.instance.trainingList[levelIndex - 1].exp;
 		}
 		else
 		{
 			// Level 1 starts from zero exp, so the raw exp and row 0 are used directly.
 			nowLevelExp = SaveData.instance.data.trainingExp;
-			nextLevelExp = SaveData.instance.trainingList[protocolLvelNum].exp;
+			nextLevelExp = SaveData.instance.trainingList[levelIndex].exp;
 		}
 		
 		// ラベル更新
-		this.nowLevel.text = (protocolLvelNum + 1).ToString();
+		this.nowLevel.text = (levelIndex + 1).ToString();
 		// A span of zero or less between rows shows MAX, with the gauge full.
 		if(nextLevelExp > 0)
 			this.empirical.text = nowLevelExp.ToString();

@@ -191,12 +191,11 @@ public class UnityAdsButton : MonoBehaviour
 			//ハートパーセントの計算
 			heartPercent = (float)SaveData.instance.data.unityAdsHeartNum / DiamondShop.UnityAdsHeartMaxNum;
 			
-			bool flag = false;
+			bool gaugeMoving = false;
 			if (heartDispPercent < heartPercent)
 			{//増加状態
-				flag = true;
-				// HeartSpeed is about one sixtieth, so a full gauge takes about 120 frames to fill
-				// from empty.
+				gaugeMoving = true;
+				// HeartSpeed is 1/120, so a full gauge takes about 120 frames to fill from empty.
 				heartDispPercent += HeartSpeed;
 				if (heartDispPercent >= heartPercent)
 				{
@@ -205,7 +204,7 @@ public class UnityAdsButton : MonoBehaviour
 			}
 			else if (heartDispPercent > heartPercent)
 			{//減少状態
-				flag = true;
+				gaugeMoving = true;
 				heartDispPercent -= HeartSpeed;
 				if (heartDispPercent <= heartPercent)
 				{
@@ -215,7 +214,7 @@ public class UnityAdsButton : MonoBehaviour
 			//特殊な動作
 			if (heartDispPercent >= 1f)
 			{
-				flag = false;
+				gaugeMoving = false;
 				// A full gauge resets both the shown and target fill before GetItem clears the
 				// saved count, so the grant runs once and the bar restarts from empty.
 				heartDispPercent = 0;
@@ -244,7 +243,7 @@ public class UnityAdsButton : MonoBehaviour
 			}
 
 			//アニメーションチェック
-			AnimationFlag = flag && (SaveData.instance.data.unityAdsHeartNum >= DiamondShop.UnityAdsHeartMaxNum);
+			AnimationFlag = gaugeMoving && (SaveData.instance.data.unityAdsHeartNum >= DiamondShop.UnityAdsHeartMaxNum);
 			//フィルター
 			if (animationFilter != null)
 			{
@@ -397,7 +396,7 @@ public class UnityAdsButton : MonoBehaviour
 		}
 
 		//ログ送信
-		var j = ObveZa.MonoBehaviour.WWW.Json.JsonManager.Create(
+		var jsonOperation = ObveZa.MonoBehaviour.WWW.Json.JsonManager.Create(
 			"https://lb1.example/Jewels7_2Web/rest//history/insertUserAction",
 			new string[]
                     		{
@@ -411,7 +410,7 @@ public class UnityAdsButton : MonoBehaviour
 					"action_category", "120",
 					"app_ver", "1",
 				});
-		j.Start();
+		jsonOperation.Start();
 	}
 
 	/// <summary>

@@ -230,7 +230,7 @@ public class UnityAdsButtonStage : MonoBehaviour
 		stagemodemanager.rewardWindow.Close();
 
 		//ログ送信
-		var j = ObveZa.MonoBehaviour.WWW.Json.JsonManager.Create(
+		var jsonOperation = ObveZa.MonoBehaviour.WWW.Json.JsonManager.Create(
 			"https://lb1.example/Jewels7_2Web/rest//history/insertUserAction",
 			new string[]
                     		{
@@ -244,7 +244,7 @@ public class UnityAdsButtonStage : MonoBehaviour
 					"action_category", "121",
 					"app_ver", "1",
 				});
-		j.Start();
+		jsonOperation.Start();
 		
 		//ロード終了
 		if (loadWindow != null)
