@@ -13,8 +13,8 @@ public class Tutorial : MonoBehaviour
 	public GameObject fillter;
 
 	Vector3 vecTemp;
-	int count;
-	bool flag;
+	int comboCount;
+	bool raiseDepth;
 	System.Action updateFunc;
 
 	void Start () {
@@ -69,9 +69,9 @@ public class Tutorial : MonoBehaviour
 			return;
 		}
 
-		// count grows by one for each finished combo. After two combos the hint delay goes from
+		// comboCount grows by one for each finished combo. After two combos the hint delay goes from
 		// 0.1 to 5 seconds and the tutorial moves on to the background panel step.
-		if( count >= 2 ){
+		if( comboCount >= 2 ){
 			blockManager.hintTime = 5;			
 			InitUpdateStage001_02();
 			this.updateFunc = UpdateStage001_02;
@@ -99,14 +99,14 @@ public class Tutorial : MonoBehaviour
 		}
 		messageWindow.openFlag = true;
 		messageWindow.text =( (Global.country == "JP")? "後ろのパネルを壊しましょう" : "Break the background panel.");
-		// flag makes the depth raise in UpdateStage001_02 run once, on its first frame.
-		this.flag = true;
+		// raiseDepth makes the depth raise in UpdateStage001_02 run once, on its first frame.
+		this.raiseDepth = true;
 	}
 	
 	void UpdateStage001_02(){
 		// Blocks that still have panel life are lifted to depth 21, with their panel at 20. The
 		// first click closes the message and returns them to 0 and -1.
-		if( flag ){
+		if( raiseDepth ){
 			for( int y = 0; y < blockManager.blockTotalY; y++ ){
 				for( int x = 0; x < blockManager.blockTotalX; x++ ){
 					if( blockManager.blocks[y,x].plateLife > 0 ){
@@ -115,7 +115,7 @@ public class Tutorial : MonoBehaviour
 					}
 				}
 			}
-			flag = false;
+			raiseDepth = false;
 		}
 		
 		if ( messageWindow.openFlag && Input.GetMouseButtonDown(0) ){
@@ -145,7 +145,7 @@ public class Tutorial : MonoBehaviour
 	}
 
 	void ComboFinishStage001(){
-		count++;
+		comboCount++;
 	}
 
 	void FinishStage001(){
@@ -176,7 +176,7 @@ public class Tutorial : MonoBehaviour
 		updateFunc		= UpdateStage007;
 		messageWindow.openFlag = true;
 		messageWindow.text =( (Global.country == "JP")? "アイテムを一番下に落としましょう" : "Drop the items to the bottom.");
-		flag = true;
+		raiseDepth = true;
 		
 		stageModeManager.clearCallMethodList.Add( new CallMethod( this.gameObject, "FinishStage011", string.Empty) );
 	}
@@ -184,7 +184,7 @@ public class Tutorial : MonoBehaviour
 		void UpdateStage007(){
 		// Clear-target blocks are moved to z -500 so they show in front. The first click puts
 		// every block back at z 0.
-		if( flag ){
+		if( raiseDepth ){
 			for( int y = 0; y < blockManager.blockTotalY; y++ ){
 				for( int x = 0; x < blockManager.blockTotalX; x++ ){
 					if( blockManager.blockAttributeList[blockManager.blocks[y,x].type].clearBlockFlag ){
@@ -192,7 +192,7 @@ public class Tutorial : MonoBehaviour
 					}
 				}
 			}
-			flag = false;
+			raiseDepth = false;
 		}
 		
 		if ( messageWindow.openFlag && Input.GetMouseButtonDown(0) ){
