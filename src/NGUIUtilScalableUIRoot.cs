@@ -26,20 +26,20 @@ public class NGUIUtilScalableUIRoot : MonoBehaviour
             return;
         }
 
-        float minimumHeight = manualHeight;
+        float targetHeight = manualHeight;
         float scale = (float)(Screen.height * manualWidth) / (float)(Screen.width * manualHeight);
         if (scale > 1f)
         {
-            minimumHeight *= scale;
+            targetHeight *= scale;
         }
 
         if (uiRoot_.automatic)
         {
             uiRoot_.automatic = false;
         }
-        if (uiRoot_.manualHeight != minimumHeight)
+        if (uiRoot_.manualHeight != targetHeight)
         {
-            uiRoot_.manualHeight = (int)System.Math.Round(minimumHeight, 0, MidpointRounding.AwayFromZero);
+            uiRoot_.manualHeight = (int)System.Math.Round(targetHeight, 0, MidpointRounding.AwayFromZero);
         }
         if (uiRoot_.minimumHeight > 1)
         {
