@@ -109,16 +109,16 @@ public class CatSelectWindow : MonoBehaviour
 	{
 		for (int i = 0; i < catIconList.Count; i++)
 		{
-			CatManager icon = catIconList[i].catManager;
-			Tbl_User_Item datum = SaveData.instance.oRMAccess.GetDataItemOne(ORMAccess.CategoryType.Cat, icon.catNo, icon.identityNo);
+			CatManager cat = catIconList[i].catManager;
+			Tbl_User_Item datum = SaveData.instance.oRMAccess.GetDataItemOne(ORMAccess.CategoryType.Cat, cat.catNo, cat.identityNo);
 			bool locked = datum == null || datum.use_flag == (int)ORMAccess.UseFlagType.Waiting;
 			catIconList[i].lockSprite.gameObject.SetActive(locked);
-			catIconList[i].checkSprite.gameObject.SetActive(!locked && CheckInCage(icon.catNo, icon.identityNo));
+			catIconList[i].checkSprite.gameObject.SetActive(!locked && CheckInCage(cat.catNo, cat.identityNo));
 			bool love = false;
 			if (!locked)
 			{
-				Mst_Cat masterCat = SaveData.instance.SearchCat(icon.catNo);
-				love = CatManager.CheckLoveMax(datum.state01, datum.state02, icon.catNo, icon.identityNo, masterCat.need_stroke, masterCat.need_eat);
+				Mst_Cat masterCat = SaveData.instance.SearchCat(cat.catNo);
+				love = CatManager.CheckLoveMax(datum.state01, datum.state02, cat.catNo, cat.identityNo, masterCat.need_stroke, masterCat.need_eat);
 			}
 			catIconList[i].loveSprite.gameObject.SetActive(love);
 		}

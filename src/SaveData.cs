@@ -135,7 +135,7 @@ public class SaveData : MonoBehaviour
 		this.collectionList = this.oRMAccessMst.GetMstCollectionAll();
 		this.trainingList = this.oRMAccessMst.GetMstTrainingAll();
 		this.oldUser = this.oRMAccessHamster.GetUser();
-		// CatManager's totals (-1 until read): strokes and meals of the owned hamsters, and how many are at love max.
+		// CatManager's totals: strokes and meals of the owned hamsters (-1 until read), and how many are at love max.
 		CatManager.StrokeNum = CatManager.EatNum = CatManager.LoveMaxNum = 0;
 		foreach (Tbl_User_Item cat in this.tbl_user_catList)
 		{
@@ -191,9 +191,9 @@ public class SaveData : MonoBehaviour
 	/// <summary>
 	/// Moves an owned item to another place: a cage, Get (owned, not out), ...
 	/// </summary>
-	public void UpdateItemUseFlag(ORMAccess.CategoryType categoryType, int catNo, int identityNo, ORMAccess.UseFlagType useFlagType)
+	public void UpdateItemUseFlag(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, ORMAccess.UseFlagType useFlagType)
 	{
-		this.oRMAccess.UpdateDataItem(categoryType, catNo, identityNo, useFlagType);
+		this.oRMAccess.UpdateDataItem(categoryType, itemNo, identityNo, useFlagType);
 	}
 
 	/// <summary>
