@@ -71,7 +71,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map)
 		{
-			var go = new GameObject(src.name, false);
+			var go = new GameObject(src.name);
 			go.activeSelfValue = src.activeSelf;
 			go.tag = src.tag;
 			map[src] = go;

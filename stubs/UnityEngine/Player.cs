@@ -76,7 +76,7 @@ namespace UnityEngine
 		public static void Quit() { Debug.Log("Application.Quit"); }
 	}
 
-	/// <summary>Kept in a file in persistentDataPath, one "key\ttype\tvalue" line each.</summary>
+	/// <summary>Kept in a file in persistentDataPath, one "key\tvalue" line each.</summary>
 	public static partial class PlayerPrefs
 	{
 		static Dictionary<string, string> values;
